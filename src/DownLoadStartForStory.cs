@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class DownLoadStartForStory : MonoBehaviour {
+
+    public GameObject down;
+
+    void OnEnable()
+    {
+        down.SetActive(true);
+    }
+}
