@@ -7,12 +7,13 @@ using MiniJSON;
 
 public class DownLoadCenter : MonoBehaviour
 {
+    [SerializeField] private string serverURL = "http://203.0.113.10/app";
     private string VersionsJsonURL
     {
         get 
         { 
             var builder = new System.Text.StringBuilder();
-            builder.Append("http://203.0.113.10/app");
+            builder.Append(serverURL);
             builder.Append("/VoiceData/Main/Versions.json");
             return builder.ToString();
         }
@@ -22,7 +23,7 @@ public class DownLoadCenter : MonoBehaviour
         get
         {
             var builder = new System.Text.StringBuilder();
-            builder.Append("http://203.0.113.10/app");
+            builder.Append(serverURL);
             builder.Append("/VoiceData/Main/Android/");
             return builder.ToString();
         }

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using CountModel = FulcrumFramework.CountModel;
 
 public class Enemies : MonoBehaviour {
 	private CountModel _countModel;

@@ -8,7 +8,7 @@ using UnityEngine;
 public class RemoteAdVisibleChecker : MonoBehaviour
 {
     private const string defaultFallBackUrl = "http://studio.example/works.html";
-    private const string urlformat = "http://adcontrol.example/wadctrl.php?name={0}&version={1}&type={2}";
+    [SerializeField] private string urlformat = "http://adcontrol.example/wadctrl.php?name={0}&version={1}&type={2}";
 
     [SerializeField]
     private string appName;

@@ -1,0 +1,26 @@
+// Stand-in for NGUI's TweenScale (NGUI not rebuilt): tweens the local scale from `from` to `to`.
+using UnityEngine;
+
+public class TweenScale : UITweener {
+    public Vector3 from = new Vector3(1f, 1f, 1f);
+    public Vector3 to = new Vector3(1f, 1f, 1f);
+
+    protected override void OnUpdate(float factor, bool isFinished) {
+        transform.localScale = new Vector3(
+            from.x + (to.x - from.x) * factor,
+            from.y + (to.y - from.y) * factor,
+            from.z + (to.z - from.z) * factor);
+    }
+
+    /// <summary>Tweens the object's scale from where it is now to `scale`.</summary>
+    public static TweenScale Begin(GameObject go, float duration, Vector3 scale) {
+        TweenScale comp = UITweener.Begin<TweenScale>(go, duration);
+        comp.from = go.transform.localScale;
+        comp.to = scale;
+        if (duration <= 0f) {
+            comp.Sample(1f, true);
+            comp.enabled = false;
+        }
+        return comp;
+    }
+}

@@ -1,0 +1,90 @@
+// Stand-in for Unity's asset types (engine not rebuilt): ScriptableObject, TextAsset, Texture/Texture2D
+// (size from the PNG header), AudioClip (length from the WAV header).
+using System;
+using System.Text;
+
+namespace UnityEngine {
+    public class ScriptableObject : Object {
+        public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
+        public static ScriptableObject CreateInstance(Type type) {
+            return (ScriptableObject)Activator.CreateInstance(type, true);
+        }
+    }
+
+    public class TextAsset : Object {
+        readonly byte[] data;
+
+        public TextAsset() : this(new byte[0]) { }
+        internal TextAsset(byte[] data) { this.data = data; }
+
+        public byte[] bytes { get { return data; } }
+        public string text {
+            get {
+                int bom = data.Length >= 3 && data[0] == 0xEF && data[1] == 0xBB && data[2] == 0xBF ? 3 : 0;
+                return Encoding.UTF8.GetString(data, bom, data.Length - bom);
+            }
+        }
+        public override string ToString() { return text; }
+    }
+
+    public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
+    public enum TextureWrapMode { Repeat = 0, Clamp = 1 }
+
+    public class Texture : Object {
+        public virtual int width { get; set; }
+        public virtual int height { get; set; }
+        public FilterMode filterMode = FilterMode.Bilinear;
+        public int anisoLevel = 1;
+        public TextureWrapMode wrapMode;
+    }
+
+    public class Texture2D : Texture {
+        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+
+        // Reads the size from a PNG header; anything else leaves a blank 8x8 placeholder.
+        public bool LoadImage(byte[] data) {
+            if (data != null && data.Length >= 24 && data[0] == 0x89 && data[1] == (byte)'P' && data[2] == (byte)'N' && data[3] == (byte)'G') {
+                width = BigEndian(data, 16);
+                height = BigEndian(data, 20);
+                return true;
+            }
+            width = height = 8;
+            return false;
+        }
+        static int BigEndian(byte[] d, int i) { return (d[i] << 24) | (d[i + 1] << 16) | (d[i + 2] << 8) | d[i + 3]; }
+
+        internal static Texture2D FromBytes(string name, byte[] data) {
+            var t = new Texture2D(2, 2) { name = name };
+            t.LoadImage(data);
+            return t;
+        }
+    }
+
+    public sealed class AudioClip : Object {
+        public float length { get; internal set; }
+        public int frequency { get; internal set; }
+        public int channels { get; internal set; }
+
+        // Length from a RIFF/WAVE header (fmt and data chunks); anything else is a silent clip of length 0.
+        internal static AudioClip FromBytes(string name, byte[] d) {
+            var clip = new AudioClip { name = name };
+            if (d == null || d.Length < 12 || Encoding.ASCII.GetString(d, 0, 4) != "RIFF" || Encoding.ASCII.GetString(d, 8, 4) != "WAVE")
+                return clip;
+            int byteRate = 0;
+            for (int i = 12; i + 8 <= d.Length;) {
+                string id = Encoding.ASCII.GetString(d, i, 4);
+                int size = BitConverter.ToInt32(d, i + 4);
+                if (id == "fmt " && i + 20 <= d.Length) {
+                    clip.channels = BitConverter.ToInt16(d, i + 10);
+                    clip.frequency = BitConverter.ToInt32(d, i + 12);
+                    byteRate = BitConverter.ToInt32(d, i + 16);
+                } else if (id == "data") {
+                    if (byteRate > 0) clip.length = (float)size / byteRate;
+                    break;
+                }
+                i += 8 + size + (size & 1);
+            }
+            return clip;
+        }
+    }
+}

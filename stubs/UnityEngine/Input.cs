@@ -1,0 +1,37 @@
+// Stand-in for Unity's Input (engine not rebuilt): keys pressed by the host (Host.PressKey) are down for
+// one frame; the acceleration is set by the host.
+using System.Collections.Generic;
+
+namespace UnityEngine {
+    public enum KeyCode {
+        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
+        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
+        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+        Menu = 319,
+    }
+
+    public static class Input {
+        static readonly HashSet<KeyCode> pending = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
+
+        // Settable by the host (the phone lying flat reads (0, 0, -1)).
+        public static Vector3 acceleration = new Vector3(0f, 0f, -1f);
+
+        public static bool GetKey(KeyCode key) { return down.Contains(key); }
+        public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
+        public static bool GetKeyUp(KeyCode key) { return false; }
+
+        internal static void Press(KeyCode key) { pending.Add(key); }
+        internal static void BeginFrame() {
+            down.Clear();
+            down.UnionWith(pending);
+            pending.Clear();
+        }
+        internal static void EndFrame() { down.Clear(); }
+        internal static void Reset() {
+            pending.Clear();
+            down.Clear();
+            acceleration = new Vector3(0f, 0f, -1f);
+        }
+    }
+}

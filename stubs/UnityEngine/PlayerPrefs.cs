@@ -1,0 +1,69 @@
+// Stand-in for Unity's PlayerPrefs (engine not rebuilt): one dictionary, read from and written to
+// persistentDataPath/PlayerPrefs.json ({"int":{..},"float":{..},"string":{..}}) by Save() and at quit.
+using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
+
+namespace UnityEngine {
+    public static class PlayerPrefs {
+        const string FileName = "PlayerPrefs.json";
+        static Dictionary<string, object> values;
+
+        class Saved {
+            public Dictionary<string, int> @int { get; set; } = new Dictionary<string, int>();
+            public Dictionary<string, float> @float { get; set; } = new Dictionary<string, float>();
+            public Dictionary<string, string> @string { get; set; } = new Dictionary<string, string>();
+        }
+
+        static string FilePath { get { return Path.Combine(Application.persistentDataPath, FileName); } }
+
+        static Dictionary<string, object> Values {
+            get {
+                if (values != null) return values;
+                values = new Dictionary<string, object>();
+                if (File.Exists(FilePath)) {
+                    var saved = JsonSerializer.Deserialize<Saved>(File.ReadAllText(FilePath));
+                    foreach (var p in saved.@int) values[p.Key] = p.Value;
+                    foreach (var p in saved.@float) values[p.Key] = p.Value;
+                    foreach (var p in saved.@string) values[p.Key] = p.Value;
+                }
+                return values;
+            }
+        }
+
+        public static void SetInt(string key, int value) { Values[key] = value; }
+        public static void SetFloat(string key, float value) { Values[key] = value; }
+        public static void SetString(string key, string value) { Values[key] = value; }
+
+        public static int GetInt(string key) { return GetInt(key, 0); }
+        public static int GetInt(string key, int defaultValue) {
+            object v; return Values.TryGetValue(key, out v) && v is int i ? i : defaultValue;
+        }
+        public static float GetFloat(string key) { return GetFloat(key, 0f); }
+        public static float GetFloat(string key, float defaultValue) {
+            object v; return Values.TryGetValue(key, out v) && v is float f ? f : defaultValue;
+        }
+        public static string GetString(string key) { return GetString(key, ""); }
+        public static string GetString(string key, string defaultValue) {
+            object v; return Values.TryGetValue(key, out v) && v is string s ? s : defaultValue;
+        }
+
+        public static bool HasKey(string key) { return Values.ContainsKey(key); }
+        public static void DeleteKey(string key) { Values.Remove(key); }
+        public static void DeleteAll() { Values.Clear(); }
+
+        public static void Save() {
+            var saved = new Saved();
+            foreach (var p in Values) {
+                if (p.Value is int i) saved.@int[p.Key] = i;
+                else if (p.Value is float f) saved.@float[p.Key] = f;
+                else saved.@string[p.Key] = (string)p.Value;
+            }
+            Directory.CreateDirectory(Application.persistentDataPath);
+            File.WriteAllText(FilePath, JsonSerializer.Serialize(saved, new JsonSerializerOptions { WriteIndented = true }));
+        }
+
+        // Host.Reset: the next call reads the file again.
+        internal static void Reset() { values = null; }
+    }
+}

@@ -1,0 +1,71 @@
+// Stand-in for Unity's serialization rules (engine not rebuilt): which fields a prefab sets and
+// Instantiate copies: public or [SerializeField] instance fields, not [NonSerialized], of serializable
+// types (primitives, string, enums, Unity values, Object references, [Serializable] classes and structs,
+// arrays and List<> of those), through base classes.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine {
+    internal static class Serialization {
+        static readonly Dictionary<Type, FieldInfo[]> cache = new Dictionary<Type, FieldInfo[]>();
+
+        internal static FieldInfo[] Fields(Type type) {
+            FieldInfo[] result;
+            if (cache.TryGetValue(type, out result)) return result;
+            var list = new List<FieldInfo>();
+            const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+            for (var t = type; t != null && t != typeof(object) && t != typeof(Object) && t != typeof(Component)
+                    && t != typeof(Behaviour) && t != typeof(MonoBehaviour) && t != typeof(ScriptableObject); t = t.BaseType) {
+                foreach (var f in t.GetFields(flags)) {
+                    if (f.IsInitOnly || f.IsLiteral || f.IsNotSerialized) continue;
+                    if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+                    if (!IsSerializable(f.FieldType)) continue;
+                    if (list.Any(x => x.Name == f.Name)) continue;
+                    list.Add(f);
+                }
+            }
+            result = list.ToArray();
+            cache[type] = result;
+            return result;
+        }
+
+        internal static bool IsSerializable(Type t) {
+            if (t.IsArray) return t.GetArrayRank() == 1 && IsSerializableElement(t.GetElementType());
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return IsSerializableElement(t.GetGenericArguments()[0]);
+            return IsSerializableElement(t);
+        }
+
+        static bool IsSerializableElement(Type t) {
+            if (t.IsPrimitive || t.IsEnum || t == typeof(string) || t == typeof(decimal)) return true;
+            if (typeof(Object).IsAssignableFrom(t)) return true;
+            if (t.IsArray || t.IsInterface || t.IsAbstract || typeof(Delegate).IsAssignableFrom(t) || t == typeof(object)) return false;
+            if (t.IsGenericType) return false;
+            if (t.Namespace == "UnityEngine" && t.IsValueType) return true;
+            return t.IsSerializable;
+        }
+
+        internal static Type ElementType(Type t) {
+            if (t.IsArray) return t.GetElementType();
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return t.GetGenericArguments()[0];
+            return null;
+        }
+
+        // Component and asset types by name, across the loaded assemblies (the Game assembly is not
+        // referenced by the stand-in): the full name first, then the short name.
+        static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
+
+        internal static Type FindType(string name) {
+            Type found;
+            if (types.TryGetValue(name, out found)) return found;
+            var all = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => {
+                try { return a.GetTypes(); } catch (ReflectionTypeLoadException e) { return e.Types.Where(x => x != null).ToArray(); }
+            }).ToList();
+            found = all.FirstOrDefault(t => t.FullName == name)
+                ?? all.Where(t => t.Name == name).OrderBy(t => typeof(Object).IsAssignableFrom(t) ? 0 : 1).FirstOrDefault();
+            if (found != null) types[name] = found;
+            return found;
+        }
+    }
+}
