@@ -1,4 +1,4 @@
-// Stand-in for Unity's Application, SystemLanguage, NetworkReachability, RuntimePlatform and Handheld
+// Stand-in for Unity's Application, SystemLanguage, NetworkReachability and Handheld
 // (engine not rebuilt): paths, language and reachability are set by the host; Quit and OpenURL are recorded.
 using System;
 using System.Collections.Generic;
@@ -16,8 +16,6 @@ namespace UnityEngine {
 
     public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
 
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
-
     public static class Application {
         // Settable by the host.
         public static string persistentDataPath = Path.Combine(Path.GetTempPath(), "UnityPersistentData");
@@ -25,14 +23,10 @@ namespace UnityEngine {
         public static string streamingAssetsPath = Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
         public static SystemLanguage systemLanguage = SystemLanguage.Japanese;
         public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-        public static RuntimePlatform platform = RuntimePlatform.Android;
 
         // Recorded for the host to read.
         public static bool quitRequested;
         public static readonly List<string> openedUrls = new List<string>();
-
-        public static bool isEditor { get { return false; } }
-        public static bool isMobilePlatform { get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; } }
 
         public static void Quit() {
             quitRequested = true;
@@ -51,6 +45,5 @@ namespace UnityEngine {
         public static void SetActivityIndicatorStyle(iOSActivityIndicatorStyle style) { }
         public static void StartActivityIndicator() { }
         public static void StopActivityIndicator() { }
-        public static void Vibrate() { }
     }
 }

@@ -20,14 +20,8 @@ namespace UnityEngine {
             }
         }
 
-        public Object mainAsset { get { return store.Entries.Count > 0 ? store.Get(store.Entries[0]) : null; } }
-
         public Object Load(string name) { return Load(name, typeof(Object)); }
         public Object Load(string name, Type type) { return store.Load(name, type, true); }
-        public Object LoadAsset(string name) { return Load(name, typeof(Object)); }
-        public Object LoadAsset(string name, Type type) { return Load(name, type); }
-        public T LoadAsset<T>(string name) where T : Object { return (T)Load(name, typeof(T)); }
-        public bool Contains(string name) { return store.Load(name, typeof(Object), true) != null; }
 
         // Unload(true) destroys the objects loaded from it too (references to them read as null).
         public void Unload(bool unloadAllLoadedObjects) {

@@ -12,7 +12,7 @@
 //
 // Field values ("fields" names a serialized field, else a public settable property):
 //   number, string, bool; enum by name ("Loop", or "A, B" for flags) or number;
-//   Vector2/3, Quaternion, Color, Color32, Rect: [x, y(, z(, w))] / [r, g, b(, a)] or {"x": .., ...};
+//   Vector3: [x, y, z] or {"x": .., "y": .., "z": ..}; Color: [r, g, b(, a)], {"r": .., ...} or "#RRGGBB(AA)";
 //   arrays and List<>: [ values ];
 //   [Serializable] classes and structs (EventDelegate too): { "member": value, ... };
 //   a GameObject, component or interface inside the same prefab: {"ref": "Child/Grandchild", "type": "UISprite"}
@@ -122,9 +122,7 @@ namespace UnityEngine {
             }
         }
 
-        static readonly string[][] componentNames = {
-            new[] { "x", "y", "z", "w" }, new[] { "r", "g", "b", "a" }, new[] { "x", "y", "width", "height" },
-        };
+        static readonly string[] xyz = { "x", "y", "z" }, rgba = { "r", "g", "b", "a" };
 
         internal static object Value(JsonElement v, Type type, Context ctx) {
             if (v.ValueKind == JsonValueKind.Null) return type.IsValueType ? Activator.CreateInstance(type) : null;
@@ -159,9 +157,9 @@ namespace UnityEngine {
                 return list;
             }
             if (v.ValueKind == JsonValueKind.Array && type.IsValueType) {
-                // Unity values written as arrays: Vector2/3, Quaternion, Color, Color32, Rect.
-                var names = type == typeof(Color) || type == typeof(Color32) ? componentNames[1] : type == typeof(Rect) ? componentNames[2] : componentNames[0];
-                object boxed = type == typeof(Color) ? (object)new Color(0, 0, 0, 1) : type == typeof(Color32) ? (object)new Color32(0, 0, 0, 255) : Activator.CreateInstance(type);
+                // Vector3 and Color written as arrays.
+                var names = type == typeof(Color) ? rgba : xyz;
+                object boxed = type == typeof(Color) ? (object)Color.black : Activator.CreateInstance(type);
                 int n = 0;
                 foreach (var e in v.EnumerateArray()) {
                     var f = type.GetField(names[n++]);
@@ -169,11 +167,10 @@ namespace UnityEngine {
                 }
                 return boxed;
             }
-            if (v.ValueKind == JsonValueKind.String && (type == typeof(Color) || type == typeof(Color32))) {
+            if (v.ValueKind == JsonValueKind.String && type == typeof(Color)) {
                 var hex = v.GetString().TrimStart('#');
                 Func<int, float> at = i => i + 2 <= hex.Length ? int.Parse(hex.Substring(i, 2), NumberStyles.HexNumber) / 255f : 1f;
-                var c = new Color(at(0), at(2), at(4), at(6));
-                return type == typeof(Color) ? (object)c : (Color32)c;
+                return new Color(at(0), at(2), at(4), at(6));
             }
             // A [Serializable] class or struct: its members by name.
             object obj = type.IsValueType ? Activator.CreateInstance(type) : Create(type);

@@ -5,7 +5,6 @@ using System.Text;
 
 namespace UnityEngine {
     public class ScriptableObject : Object {
-        public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
         public static ScriptableObject CreateInstance(Type type) {
             return (ScriptableObject)Activator.CreateInstance(type, true);
         }
@@ -14,7 +13,6 @@ namespace UnityEngine {
     public class TextAsset : Object {
         readonly byte[] data;
 
-        public TextAsset() : this(new byte[0]) { }
         internal TextAsset(byte[] data) { this.data = data; }
 
         public byte[] bytes { get { return data; } }

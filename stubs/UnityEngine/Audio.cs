@@ -4,9 +4,7 @@ namespace UnityEngine {
     public sealed class AudioSource : Behaviour {
         public AudioClip clip;
         public float volume = 1f;
-        public float pitch = 1f;
         public bool loop;
-        public bool mute;
         public bool playOnAwake = true;
         float playingUntil = float.NegativeInfinity;
 
@@ -22,7 +20,6 @@ namespace UnityEngine {
             playingUntil = loop ? float.PositiveInfinity : Time.realtimeSinceStartup + clip.length;
         }
         public void Stop() { playingUntil = float.NegativeInfinity; }
-        public void Pause() { Stop(); }
         public void PlayOneShot(AudioClip oneShot) { PlayOneShot(oneShot, 1f); }
         public void PlayOneShot(AudioClip oneShot, float volumeScale) {
             if (oneShot == null) return;

@@ -1,9 +1,6 @@
 // Stand-in for Unity's Camera (engine not rebuilt): Camera.main is the active camera tagged MainCamera.
 namespace UnityEngine {
     public sealed class Camera : Behaviour {
-        public float orthographicSize = 1f;
-        public bool orthographic = true;
-
         public static Camera main {
             get {
                 foreach (var go in GameObject.FindGameObjectsWithTag("MainCamera")) {

@@ -47,7 +47,6 @@ namespace UnityEngine {
             t.localPosition = st.localPosition;
             t.localScale = st.localScale;
             t.localEulerAngles = st.localEulerAngles;
-            t.localRotation = st.localRotation;
             map[src] = go;
             map[st] = t;
             foreach (var c in src.components) {

@@ -15,7 +15,6 @@ namespace UnityEngine {
             internal bool done;
             internal int yieldFrame;
             internal float resumeAt = float.NegativeInfinity;
-            internal bool endOfFrame;
             internal WWW www;
             internal Routine waitingFor;
             internal readonly List<Routine> waiters = new List<Routine>();
@@ -38,7 +37,7 @@ namespace UnityEngine {
 
         static void Step(Routine r) {
             if (r.done) return;
-            r.waitingFor = null; r.www = null; r.endOfFrame = false; r.resumeAt = float.NegativeInfinity;
+            r.waitingFor = null; r.www = null; r.resumeAt = float.NegativeInfinity;
             bool more;
             try {
                 more = r.root.MoveNext();
@@ -51,7 +50,6 @@ namespace UnityEngine {
             r.yieldFrame = Time.frameCount;
             var y = r.root.Current;
             if (y is WaitForSeconds ws) r.resumeAt = Time.time + ws.seconds;
-            else if (y is WaitForEndOfFrame) r.endOfFrame = true;
             else if (y is WWW w) r.www = w;
             else if (y is Coroutine c) Wait(r, c.routine);
             else if (y is IEnumerator e) {
@@ -73,18 +71,16 @@ namespace UnityEngine {
                 if (!w.done && w.waitingFor == r) Step(w);
         }
 
-        static bool Ready(Routine r, bool endOfFrame) {
+        static bool Ready(Routine r) {
             if (r.done || r.waitingFor != null) return false;
-            if (r.endOfFrame) return endOfFrame;
-            if (endOfFrame) return false;
             if (r.yieldFrame >= Time.frameCount) return false;
             if (r.www != null) return r.www.isDone;
             return Time.time >= r.resumeAt;
         }
 
-        internal static void Tick(bool endOfFrame) {
+        internal static void Tick() {
             foreach (var r in routines.ToArray())
-                if (Ready(r, endOfFrame)) Step(r);
+                if (Ready(r)) Step(r);
         }
 
         internal static void Stop(MonoBehaviour owner, Func<Routine, bool> match) {

@@ -7,16 +7,12 @@ namespace UnityEngine {
         public static bool isDebugBuild;   // settable by the host
 
         public static void Log(object message) { Host.Write(Format(message)); }
-        public static void Log(object message, Object context) { Log(message); }
         public static void LogWarning(object message) { Host.Write("Warning: " + Format(message)); }
-        public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogError(object message) { Host.Write("Error: " + Format(message)); }
-        public static void LogError(object message, Object context) { LogError(message); }
         public static void LogException(Exception exception) {
             Host.ExceptionCount++;
             Host.Write("Exception: " + exception);
         }
-        public static void LogException(Exception exception, Object context) { LogException(exception); }
 
         static string Format(object message) { return message == null ? "Null" : message.ToString(); }
     }

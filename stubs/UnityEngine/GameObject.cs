@@ -1,5 +1,5 @@
 // Stand-in for Unity's GameObject (engine not rebuilt): components, activation through the hierarchy
-// (Awake, OnEnable, OnDisable), tags, Find, SendMessage/BroadcastMessage.
+// (Awake, OnEnable, OnDisable), tags, Find, SendMessage.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -25,9 +25,6 @@ namespace UnityEngine {
             components.Add(cachedTransform);
             if (!Runtime.building) Runtime.Register(this);
         }
-        public GameObject(string name, params Type[] components) : this(name) {
-            foreach (var t in components) AddComponent(t);
-        }
 
         public GameObject gameObject { get { return this; } }
         public Transform transform { get { return cachedTransform; } }
@@ -47,8 +44,6 @@ namespace UnityEngine {
             Runtime.RefreshActivation(this);
         }
 
-        public bool CompareTag(string tag) { return this.tag == tag; }
-
         // Components ---------------------------------------------------------------------------
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         public Component AddComponent(Type type) {
@@ -64,47 +59,33 @@ namespace UnityEngine {
             foreach (var c in components) if (!c.destroyed && type.IsInstanceOfType(c)) return c;
             return null;
         }
-        public Component GetComponent(string type) {
-            foreach (var c in components) if (!c.destroyed && c.GetType().Name == type) return c;
-            return null;
-        }
-        public T[] GetComponents<T>() { return GetComponents(typeof(T)).Cast<T>().ToArray(); }
         public Component[] GetComponents(Type type) {
             return components.Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray();
         }
 
-        public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T), false); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
-        public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
-        public Component GetComponentInChildren(Type type, bool includeInactive) {
-            return ComponentsInChildren(type, includeInactive).FirstOrDefault();
+        public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T)); }
+        public Component GetComponentInChildren(Type type) {
+            return ComponentsInChildren(type).FirstOrDefault();
         }
-        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) {
-            return ComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray();
+        public T[] GetComponentsInChildren<T>() {
+            return ComponentsInChildren(typeof(T)).Cast<T>().ToArray();
         }
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) {
-            return ComponentsInChildren(type, includeInactive).ToArray();
-        }
-        IEnumerable<Component> ComponentsInChildren(Type type, bool includeInactive) {
-            if (!includeInactive && !activeInHierarchy) yield break;
+        // Depth first, this object first; active objects only, as Unity's.
+        IEnumerable<Component> ComponentsInChildren(Type type) {
+            if (!activeInHierarchy) yield break;
             foreach (var c in GetComponents(type)) yield return c;
-            foreach (var child in cachedTransform.children.ToArray()) {
-                if (!includeInactive && !child.gameObject.selfActive) continue;
-                foreach (var c in child.gameObject.ComponentsInChildren(type, includeInactive)) yield return c;
-            }
+            foreach (var child in cachedTransform.children.ToArray())
+                foreach (var c in child.gameObject.ComponentsInChildren(type)) yield return c;
         }
 
         public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
         public Component GetComponentInParent(Type type) {
-            return ComponentsInParent(type, false).FirstOrDefault();
+            return ComponentsInParent(type).FirstOrDefault();
         }
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) {
-            return ComponentsInParent(typeof(T), includeInactive).Cast<T>().ToArray();
-        }
-        IEnumerable<Component> ComponentsInParent(Type type, bool includeInactive) {
+        // This object, then its parents; active objects only, as Unity's.
+        IEnumerable<Component> ComponentsInParent(Type type) {
             for (var t = cachedTransform; t != null; t = t.parent) {
-                if (!includeInactive && !t.gameObject.activeInHierarchy) continue;
+                if (!t.gameObject.activeInHierarchy) continue;
                 foreach (var c in t.gameObject.GetComponents(type)) yield return c;
             }
         }
@@ -118,33 +99,20 @@ namespace UnityEngine {
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
 
-        public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) {
-            bool received = false;
-            foreach (var go in Runtime.Hierarchy(this).ToList())
-                if (go.activeInHierarchy && Runtime.SendMessage(go, methodName, parameter)) received = true;
-            if (!received && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-        }
-
         // Finding ------------------------------------------------------------------------------
+        // An active object by name, or by a path "a/b" of names down the hierarchy ("/a/b": from a root).
         public static GameObject Find(string name) {
             foreach (var go in Runtime.LiveObjects()) {
                 if (!go.activeInHierarchy) continue;
-                if (name.Contains("/")) {
-                    if (Runtime.PathOf(go).EndsWith(name.TrimStart('/')) &&
-                        (Runtime.PathOf(go) == name.TrimStart('/') || Runtime.PathOf(go).EndsWith("/" + name.TrimStart('/'))))
-                        return go;
-                } else if (go.name == name) return go;
+                if (!name.Contains("/")) { if (go.name == name) return go; continue; }
+                var path = Runtime.PathOf(go);
+                if (path == name.TrimStart('/') || (!name.StartsWith("/") && path.EndsWith("/" + name))) return go;
             }
             return null;
         }
         public static GameObject FindGameObjectWithTag(string tag) {
             return FindGameObjectsWithTag(tag).FirstOrDefault();
         }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
         public static GameObject[] FindGameObjectsWithTag(string tag) {
             return Runtime.LiveObjects().Where(go => go.activeInHierarchy && go.tag == tag).ToArray();
         }

@@ -12,8 +12,8 @@ namespace UnityEngine {
             if (onLog != null) onLog(line); else Console.WriteLine(line);
         }
 
-        // One frame of dt seconds: time, pending Starts, Updates, coroutines, LateUpdates, end-of-frame
-        // coroutines and destroys; keys pressed for this frame are cleared after it.
+        // One frame of dt seconds: time, pending Starts, Updates, coroutines, destroys; the keys pressed
+        // for this frame are released after it.
         public static void Frame(float dt) {
             Time.Advance(dt);
             Input.BeginFrame();

@@ -19,7 +19,6 @@ namespace UnityEngine {
 
         public static bool GetKey(KeyCode key) { return down.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return false; }
 
         internal static void Press(KeyCode key) { pending.Add(key); }
         internal static void BeginFrame() {

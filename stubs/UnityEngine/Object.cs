@@ -37,21 +37,11 @@ namespace UnityEngine {
             if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
             return Cloner.Clone(original);
         }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) {
-            var clone = Instantiate(original);
-            Transform t = clone is GameObject go ? go.transform : (clone as Component)?.transform;
-            if (t != null) { t.position = position; t.rotation = rotation; }
-            return clone;
-        }
 
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
         public static void Destroy(Object obj, float t) {
             if (IsNull(obj)) return;
             Runtime.ScheduleDestroy(obj, t);
-        }
-        public static void DestroyImmediate(Object obj) {
-            if (IsNull(obj)) return;
-            Runtime.DestroyNow(obj);
         }
 
         public static void DontDestroyOnLoad(Object target) { }

@@ -22,11 +22,7 @@ namespace UnityEngine {
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
         public static Object Load(string path, Type systemTypeInstance) { return Store.Load(path, systemTypeInstance, false); }
 
-        public static T[] LoadAll<T>(string path) where T : Object { return LoadAll(path, typeof(T)).Cast<T>().ToArray(); }
-        public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
-        public static Object[] LoadAll(string path, Type systemTypeInstance) { return Store.LoadAll(path, systemTypeInstance); }
-
-        public static void UnloadAsset(Object assetToUnload) { }
+        public static T[] LoadAll<T>(string path) where T : Object { return Store.LoadAll(path, typeof(T)).Cast<T>().ToArray(); }
 
         internal static void Reset() { store = null; }
     }

@@ -1,5 +1,5 @@
 // Stand-in for Unity's player loop (engine not rebuilt): the live objects of the scene, their messages
-// (Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy) and the destroys at the end of a frame.
+// (Awake, OnEnable, Start, Update, OnDisable, OnDestroy) and the destroys at the end of a frame.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -107,12 +107,7 @@ namespace UnityEngine {
                 StartIfNeeded(mb);
                 Messages.Call(mb, "Update");
             }
-            Coroutines.Tick(false);
-            foreach (var mb in Running()) {
-                if (!mb.started || !mb.enableCalled || mb.destroyed) continue;
-                Messages.Call(mb, "LateUpdate");
-            }
-            Coroutines.Tick(true);
+            Coroutines.Tick();
             ProcessDestroys();
         }
 

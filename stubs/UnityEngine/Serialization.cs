@@ -59,13 +59,32 @@ namespace UnityEngine {
         internal static Type FindType(string name) {
             Type found;
             if (types.TryGetValue(name, out found)) return found;
+            found = Search(name);
+            if (found == null) { LoadReferencedAssemblies(); found = Search(name); }
+            if (found != null) types[name] = found;
+            return found;
+        }
+
+        static Type Search(string name) {
             var all = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => {
                 try { return a.GetTypes(); } catch (ReflectionTypeLoadException e) { return e.Types.Where(x => x != null).ToArray(); }
             }).ToList();
-            found = all.FirstOrDefault(t => t.FullName == name)
+            return all.FirstOrDefault(t => t.FullName == name)
                 ?? all.Where(t => t.Name == name).OrderBy(t => typeof(Object).IsAssignableFrom(t) ? 0 : 1).FirstOrDefault();
-            if (found != null) types[name] = found;
-            return found;
+        }
+
+        // The game's assembly may not be loaded yet when the first prefab is read: load what the loaded
+        // assemblies reference (the platform's own assemblies aside).
+        static void LoadReferencedAssemblies() {
+            var seen = new HashSet<string>(AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetName().Name));
+            var queue = new Queue<Assembly>(AppDomain.CurrentDomain.GetAssemblies());
+            while (queue.Count > 0) {
+                foreach (var r in queue.Dequeue().GetReferencedAssemblies()) {
+                    if (r.Name.StartsWith("System") || r.Name.StartsWith("Microsoft") || r.Name == "netstandard" || r.Name == "mscorlib") continue;
+                    if (!seen.Add(r.Name)) continue;
+                    try { queue.Enqueue(Assembly.Load(r)); } catch (System.IO.FileNotFoundException) { }
+                }
+            }
         }
     }
 }

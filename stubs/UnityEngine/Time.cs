@@ -1,26 +1,22 @@
 // Stand-in for Unity's Time (engine not rebuilt): advanced by Host.Frame; time and deltaTime are scaled
-// by timeScale, realtimeSinceStartup and unscaled values are not.
+// by timeScale, realtimeSinceStartup is not.
 namespace UnityEngine {
     public static class Time {
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
-        public static float unscaledTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
         public static float realtimeSinceStartup { get; internal set; }
-        public static int frameCount { get; internal set; }
+        public static int frameCount { get; internal set; }   // frames run so far
         public static float timeScale = 1f;
 
         internal static void Advance(float dt) {
             frameCount++;
-            unscaledDeltaTime = dt;
-            unscaledTime += dt;
             realtimeSinceStartup += dt;
             deltaTime = dt * timeScale;
             time += deltaTime;
         }
 
         internal static void Reset() {
-            time = deltaTime = unscaledTime = unscaledDeltaTime = realtimeSinceStartup = 0f;
+            time = deltaTime = realtimeSinceStartup = 0f;
             frameCount = 0;
             timeScale = 1f;
         }

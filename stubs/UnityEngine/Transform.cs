@@ -1,5 +1,5 @@
 // Stand-in for Unity's Transform (engine not rebuilt): parent and children, local and world position
-// through the parents' positions and scales, scale, rotation values kept as given (no rotation maths).
+// through the parents' positions and scales, scale, Euler angles kept as given (no rotation maths).
 using System.Collections;
 using System.Collections.Generic;
 
@@ -11,16 +11,12 @@ namespace UnityEngine {
         public Vector3 localPosition;
         public Vector3 localScale = Vector3.one;
         public Vector3 localEulerAngles;
-        public Quaternion localRotation = Quaternion.identity;
 
         internal Transform() { }
 
         public Transform parent {
             get { return parentTransform; }
             set { SetParent(value, true); }
-        }
-        public Transform root {
-            get { var t = this; while (t.parentTransform != null) t = t.parentTransform; return t; }
         }
 
         public void SetParent(Transform p) { SetParent(p, true); }
@@ -61,17 +57,12 @@ namespace UnityEngine {
             }
             set { localEulerAngles = parentTransform == null ? value : value - parentTransform.eulerAngles; }
         }
-        public Quaternion rotation {
-            get { return localRotation; }
-            set { localRotation = value; }
-        }
 
         // The point p of this transform's space in world space (scale and position; rotation left out).
         public Vector3 TransformPoint(Vector3 p) {
             var v = Vector3.Scale(p, localScale) + localPosition;
             return parentTransform == null ? v : parentTransform.TransformPoint(v);
         }
-        public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
         public Vector3 InverseTransformPoint(Vector3 p) {
             var v = parentTransform == null ? p : parentTransform.InverseTransformPoint(p);
             v -= localPosition;
@@ -81,12 +72,6 @@ namespace UnityEngine {
 
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
-        public void DetachChildren() { foreach (var c in children.ToArray()) c.parent = null; }
-        public int GetSiblingIndex() { return parentTransform == null ? 0 : parentTransform.children.IndexOf(this); }
-        public bool IsChildOf(Transform p) {
-            for (var t = this; t != null; t = t.parentTransform) if (t == p) return true;
-            return false;
-        }
 
         // Find(name): a direct child by name, or a path "a/b" down the children.
         public Transform Find(string name) {
@@ -99,7 +84,6 @@ namespace UnityEngine {
             }
             return t;
         }
-        public Transform FindChild(string name) { return Find(name); }
 
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
     }

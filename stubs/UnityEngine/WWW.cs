@@ -8,7 +8,7 @@ using System.Text;
 using System.Threading.Tasks;
 
 namespace UnityEngine {
-    public sealed class WWW : IDisposable {
+    public sealed class WWW {
         static readonly HttpClient http = new HttpClient();
 
         readonly Task task;
@@ -51,7 +51,6 @@ namespace UnityEngine {
         }
 
         public bool isDone { get { return task.IsCompleted; } }
-        public float progress { get { return isDone ? 1f : 0f; } }
         public string error { get { return isDone ? failure : null; } }
         public byte[] bytes { get { return isDone ? data : new byte[0]; } }
         public string text {
@@ -76,7 +75,5 @@ namespace UnityEngine {
                 return bundle;
             }
         }
-
-        public void Dispose() { }
     }
 }
