@@ -2,8 +2,9 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// The review request dialog (Dialogs/Review Request Window): OK, later, never. Its buttons call
-/// OnOK, OnLater and OnNever; the window reports the answer and closes itself.
+/// The review request dialog (Dialogs/Review Request Window): OK, later, never. Its buttons,
+/// named "OK", "Later" and "Never", carry TouchReporters that send OnSelect here; the window
+/// reports the answer and closes itself.
 /// </summary>
 public class ReviewRequestWindow : MonoBehaviour {
 
@@ -37,16 +38,18 @@ public class ReviewRequestWindow : MonoBehaviour {
         set { neverButtonLabel.text = value; }
     }
 
-    public void OnOK() {
-        Answer(UserResponse.OK);
-    }
-
-    public void OnLater() {
-        Answer(UserResponse.Later);
-    }
-
-    public void OnNever() {
-        Answer(UserResponse.Never);
+    /// <summary>
+    /// The buttons are told apart by name: "OK", "Later" and "Never".
+    /// </summary>
+    public void OnSelect(TouchReporter.ClickArgs args) {
+        var selected = args.sender.name;
+        if (selected == "OK") {
+            Answer(UserResponse.OK);
+        } else if (selected == "Later") {
+            Answer(UserResponse.Later);
+        } else if (selected == "Never") {
+            Answer(UserResponse.Never);
+        }
     }
 
     void Answer(UserResponse response) {
