@@ -78,6 +78,7 @@ public class DownLoadCenter : MonoBehaviour
     
     public void Run()
     {
+        if (dialog) { Destroy(dialog); dialog = null; }
         Finished = false;
         IsSucceeded = true;
         TimeOut();

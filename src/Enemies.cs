@@ -41,6 +41,7 @@ public class Enemies : MonoBehaviour {
 
 	public void AddDefeatCountForDebug(EnemyMetadata metadata)
 	{
+		if (metadata == null) return;
 		Defeat(metadata).count += 10;
 	}
 

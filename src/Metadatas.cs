@@ -27,6 +27,8 @@ public class Metadatas : MonoBehaviour {
 
 	Dictionary<Type, List<Metadata>> characterMetadatas = null;
 
+	void Awake () { Load (); }
+
 	public static void Load (bool showLog = false)
 	{
 		if (Debug.isDebugBuild && showLog) {

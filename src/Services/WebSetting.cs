@@ -18,7 +18,7 @@ public class WebSetting : MonoBehaviour {
     }
 
     [SerializeField]
-    private string adSettingURL;
+    private string adSettingURL = "http://adcontrol.example/adsetting.php";
 
     public event EventHandler<RequestedEventArgs> onRequested = (a, b) => { };
 

@@ -174,10 +174,16 @@ namespace DebugGUI {
             return shown;
         }
 
-        /// <summary>Presses the first shown control of that label that reacts; false if none.</summary>
+        /// <summary>Presses the first shown control of that label that reacts; false if none. An
+        /// exception of its delegate is logged, as Unity does with one thrown in OnGUI.</summary>
         public static bool Press(string label) {
             foreach (Control c in VisibleControls()) {
-                if (c.label == label && c.Press()) return true;
+                try {
+                    if (c.label == label && c.Press()) return true;
+                } catch (Exception e) {
+                    Debug.LogException(e);
+                    return true;
+                }
             }
             return false;
         }

@@ -1,24 +1,39 @@
 // Stand-in of the game's download server and ad-control endpoint (the real server is not rebuilt).
-// Serves the folder "content" (or the folder given as the second argument) on 127.0.0.1:PORT.
-// The URL path is the path in the folder; query strings are ignored. A request for NAME.unity3d whose
-// folder NAME exists beside it gets that folder zipped: the AssetBundle format of the engine stand-in.
+// Serves the folder "content" (or the folder given as the second argument) on 127.0.0.1:PORT (8765 by
+// default). The URL path is the path in the folder; query strings are ignored. A request for NAME.unity3d
+// whose folder NAME exists beside it gets that folder zipped: the AssetBundle format of the engine stand-in.
+// Start(port, root) serves in the background, for a test in the same process; Main serves until killed.
 using System;
 using System.IO;
 using System.IO.Compression;
 using System.Net;
+using System.Threading;
 
-class Program
+public static class Server
 {
     static void Main(string[] args)
     {
-        var port = args.Length > 0 ? int.Parse(args[0]) : 8080;
+        var port = args.Length > 0 ? int.Parse(args[0]) : 8765;
         var root = args.Length > 1 ? args[1] : Path.Combine(AppContext.BaseDirectory, "content");
+        Start(port, root);
+        Console.WriteLine("Serving " + root + " on http://127.0.0.1:" + port + "/");
+        Thread.Sleep(Timeout.Infinite);
+    }
+
+    public static HttpListener Start(int port, string root)
+    {
         var listener = new HttpListener();
         listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
         listener.Start();
-        Console.WriteLine("Serving " + root + " on http://127.0.0.1:" + port + "/");
-        while (true) {
-            var context = listener.GetContext();
+        new Thread(() => Serve(listener, root)) { IsBackground = true }.Start();
+        return listener;
+    }
+
+    static void Serve(HttpListener listener, string root)
+    {
+        while (listener.IsListening) {
+            HttpListenerContext context;
+            try { context = listener.GetContext(); } catch (HttpListenerException) { return; } catch (ObjectDisposedException) { return; }
             var path = Uri.UnescapeDataString(context.Request.Url.AbsolutePath).TrimStart('/');
             var body = Find(Path.Combine(root, path));
             context.Response.StatusCode = body == null ? 404 : 200;

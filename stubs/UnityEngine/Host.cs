@@ -34,12 +34,14 @@ namespace UnityEngine {
             ExceptionCount = 0;
         }
 
-        // A touch on the object as NGUI's camera gives it: OnPress(true), OnPress(false), OnClick.
+        // A touch on the object as NGUI's camera gives it in its Update, after the pending Starts:
+        // OnPress(true), OnPress(false), OnClick.
         public static void Tap(GameObject go) {
             if (go == null || !go.activeInHierarchy) {
                 Debug.LogWarning("Tap on an object that is not active: " + (go == null ? "null" : go.name));
                 return;
             }
+            Runtime.StartPending();
             go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
             go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
             go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);

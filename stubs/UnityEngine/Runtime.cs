@@ -100,8 +100,12 @@ namespace UnityEngine {
             if (result is System.Collections.IEnumerator routine) Coroutines.Start(mb, routine, null);
         }
 
-        internal static void Frame() {
+        internal static void StartPending() {
             foreach (var mb in Running()) StartIfNeeded(mb);
+        }
+
+        internal static void Frame() {
+            StartPending();
             foreach (var mb in Running()) {
                 if (!mb.enableCalled || mb.destroyed) continue;
                 StartIfNeeded(mb);

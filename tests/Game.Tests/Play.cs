@@ -26,7 +26,7 @@ public static class Play {
 				foreach (var field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)) {
 					if (!field.IsLiteral && !field.IsInitOnly) field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
 				}
-				if (type.TypeInitializer != null) type.TypeInitializer.Invoke(null, null);
+				if (type.TypeInitializer != null) RunTypeInitializer(type);
 			}
 		}
 		Application.persistentDataPath = dataPath ?? Directory.CreateTempSubdirectory("game-test").FullName;
@@ -35,6 +35,17 @@ public static class Play {
 		Host.Reset();
 		log.Clear();
 		Host.onLog = log.Add;
+	}
+
+	/// <summary>
+	/// Runs the static initializer again (TypeInitializer.Invoke does nothing once the type is initialized).
+	/// </summary>
+	static void RunTypeInitializer(Type type) {
+		var method = new System.Reflection.Emit.DynamicMethod("cctor", null, Type.EmptyTypes, type.Module, true);
+		var il = method.GetILGenerator();
+		il.Emit(System.Reflection.Emit.OpCodes.Call, type.TypeInitializer);
+		il.Emit(System.Reflection.Emit.OpCodes.Ret);
+		method.Invoke(null, null);
 	}
 
 	/// <summary>
