@@ -15,7 +15,9 @@ public class DownloadTests : IClassFixture<ServerFixture> {
 	static void TapChapter2() {
 		Play.Tap("Story Button");
 		Play.Tap("MainStoryButton");
-		Net.Until(() => Play.Find("StoryMenuItem(Clone)") && !Play.Find("Downloading Dialog(Clone)"));
+		Net.Until(() => Play.Find("StoryMenuItem(Clone)"));
+		Play.Frames(0.1f);
+		Net.Until(() => !Play.Find("Downloading Dialog(Clone)"));
 		var item = Object.FindObjectsOfType<Story.StoryMenuItem>().First(i => i.Story._Name == "Story2");
 		Host.Tap(item.gameObject);
 		Net.Until(() => Play.Find("StoryPlayer"));

@@ -10,7 +10,9 @@ public class StoryTests : IClassFixture<ServerFixture> {
 
 	static void Menu(string button) {
 		Play.Tap(button);
-		Net.Until(() => (Play.Find("StoryMenuItem(Clone)") || Play.Find("SideStoryMenuItem(Clone)")) && !Play.Find("Downloading Dialog(Clone)"));
+		Net.Until(() => Play.Find("StoryMenuItem(Clone)") || Play.Find("SideStoryMenuItem(Clone)"));
+		Play.Frames(0.1f);
+		Net.Until(() => !Play.Find("Downloading Dialog(Clone)"));   // the chapters' sounds and pictures
 	}
 
 	[Fact]
