@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Holds the current screen (Home, Story, Shop, Collection, EnddingStage). Screens are rebuilt on
-/// each change: the old one is left and destroyed, a new one is made from the prefab
+/// each change: the old one is left, deactivated and destroyed, a new one is made from the prefab
 /// "Screens/NAME" under this object and entered.
 /// </summary>
 public class ScreenRoot : MonoBehaviour {
@@ -15,6 +15,7 @@ public class ScreenRoot : MonoBehaviour {
 			if (exiting != null) {
 				exiting.OnExit();
 			}
+			_current.SetActive(false);
 			Destroy(_current);
 		}
 

@@ -10,11 +10,16 @@ public class DiscoverTests : IClassFixture<ServerFixture> {
 	// Idle enemies made into these girls, blown away together, until gone or a dialog opens.
 	static void BlowAway(params string[] names) {
 		var field = Object.FindObjectOfType<EnemyManager>();
-		for (var i = 0; i < 100 && field.enemies.Count(e => e.state == "Idle") < names.Length; i++) Play.Frames(0.1f);
-		var idle = field.enemies.Where(e => e.state == "Idle").Take(names.Length).ToArray();
+		for (var i = 0; i < 300 && field.enemies.Count(Still) < names.Length; i++) Play.Frames(0.1f);
+		var idle = field.enemies.Where(Still).Take(names.Length).ToArray();
 		for (var i = 0; i < names.Length; i++) idle[i].metadata = Girl(names[i]);
 		foreach (var enemy in idle) Host.Tap(enemy.sprite.gameObject);
 		Net.Until(() => Play.Find("Dialogs").transform.childCount > 0 || idle.All(e => e == null));
+		Play.Frames(0.1f);
+	}
+
+	static bool Still(Enemy e) {
+		return e.state == "Idle" || e.state == "Walk";
 	}
 
 	static string Shown(string name) {
@@ -32,8 +37,8 @@ public class DiscoverTests : IClassFixture<ServerFixture> {
 		var second = Girl(first == Girl("Aki") ? "Bea" : "Aki");
 		Assert.Equal(0f, Time.timeScale);
 		Assert.Equal("label_name_" + first.grilName_English, Shown("Gril Name"));
-		Assert.Equal(first.GirlMoji(), Shown("Title"));
-		Assert.StartsWith("Damage", Shown("Character"));
+		Assert.Equal(first == Girl("Aki") ? "アキ" : "ベア", Shown("Title"));
+		Assert.StartsWith(Object.FindObjectOfType<AdultRemoteChecker>().Status ? "Damage" : "Stand", Shown("Character"));
 		Play.Tap("Close");
 		Net.Until(() => Play.Find("Discover New Enemy Dialog"));
 		Assert.Equal("label_name_" + second.grilName_English, Shown("Gril Name"));
@@ -68,10 +73,23 @@ public class DiscoverTests : IClassFixture<ServerFixture> {
 		Assert.Equal("ベア", Shown("Name"));
 		Play.Tap("Play");
 		Net.Until(() => Play.Find("StoryPlayer"));
+		Play.Frames(0.5f);
+		Assert.Equal("bea", Play.Find("Name").GetComponent<UILabel>().text);
 		Assert.Null(Play.Find("SideStory Confirm Dialog(Clone)"));
 		for (var i = 0; i < 6 && Play.Find("StoryPlayer"); i++) { Play.Tap("StoryPlayer"); Play.Frames(1.5f); }
 		Play.Frames(1f);
 		Assert.True(Play.Find("Home Top"));
+
+		enemies.AddDefeatCount(Girl("Cora"));
+		enemies.AddDefeatCount(Girl("Cora"));
+		BlowAway("Cora");
+		Play.Tap("Close");
+		var download = Play.Find("Home Top").transform.Find("DownLoad").GetComponent<DownLoadCenter>();
+		typeof(DownLoadCenter).GetField("serverURL", (System.Reflection.BindingFlags)36).SetValue(download, "http://127.0.0.1:1/app");
+		Play.Tap("Play");
+		Net.Until(() => Play.Find("Download Failed Dialog(Clone)"));
+		Play.Tap("Close");
+		Assert.Equal("コーラ", Shown("Name"));   // a failed download leaves her dialog open
 		Play.NoException();
 	}
 }

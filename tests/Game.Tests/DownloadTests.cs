@@ -58,7 +58,7 @@ public class DownloadTests : IClassFixture<ServerFixture> {
 		Failed();
 		Assert.False(center.IsSucceeded);
 		Assert.False(center.Finished);
-		Assert.Null(Play.Find("Buttons"));   // the screen menu stays hidden
+		Assert.Null(GameObject.Find("Screen Menu/Buttons"));   // the screen menu stays hidden
 
 		var failed = Play.Find("Download Failed Dialog(Clone)");
 		Play.log.Clear();
@@ -72,7 +72,7 @@ public class DownloadTests : IClassFixture<ServerFixture> {
 		Assert.True(center.Finished);
 		Assert.Null(Play.Find("Download Failed Dialog(Clone)"));
 		Assert.Null(Play.Find("Downloading Dialog(Clone)"));
-		Assert.True(Play.Find("Buttons"));
+		Assert.True(GameObject.Find("Screen Menu/Buttons"));
 		Assert.True(Play.Find("StoryTop"));   // no menu without the atlas
 		Play.NoException();
 	}

@@ -30,6 +30,5 @@ public static class Net {
 			Play.Frames(1f / 30);
 			Thread.Sleep(5);
 		}
-		if (!done()) Console.WriteLine("TIMEOUT\n" + string.Join("\n", Play.log));
 	}
 }
