@@ -78,7 +78,6 @@ public class DownLoadCenter : MonoBehaviour
     
     public void Run()
     {
-        if (dialog) { Destroy(dialog); dialog = null; }
         Finished = false;
         IsSucceeded = true;
         TimeOut();
