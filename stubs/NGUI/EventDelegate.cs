@@ -9,35 +9,14 @@ using UnityEngine;
 public class EventDelegate {
     public delegate void Callback();
 
-    /// <summary>A value passed to the method: the one set by code, else `obj`'s member named
-    /// `field`, else `obj`, else `literal` (a prefab's plain argument, converted to the parameter's
-    /// type).</summary>
+    /// <summary>A value passed to the method: `literal`, a prefab's plain argument, converted to the
+    /// parameter's type.</summary>
     [Serializable]
     public class Parameter {
-        public UnityEngine.Object obj;
-        public string field;
         public string literal;
-        object mValue;
-        bool mHasValue;
-
-        public Parameter() { }
-        public Parameter(object value) { this.value = value; }
 
         public object value {
-            get {
-                if (mHasValue) return mValue;
-                if (obj != null) {
-                    if (string.IsNullOrEmpty(this.field)) return obj;
-                    const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-                    FieldInfo f = obj.GetType().GetField(this.field, flags);
-                    if (f != null) return f.GetValue(obj);
-                    PropertyInfo p = obj.GetType().GetProperty(this.field, flags);
-                    if (p != null) return p.GetValue(obj, null);
-                    return null;
-                }
-                return literal;
-            }
-            set { mValue = value; mHasValue = true; }
+            get { return literal; }
         }
     }
 
@@ -45,14 +24,10 @@ public class EventDelegate {
     [SerializeField] string mMethodName;
     [SerializeField] Parameter[] mParameters;
 
-    /// <summary>Removed from its list after it has run once.</summary>
-    public bool oneShot = false;
-
     Callback mCallback;
 
     public EventDelegate() { }
     public EventDelegate(Callback call) { Set(call); }
-    public EventDelegate(MonoBehaviour target, string methodName) { Set(target, methodName); }
 
     public MonoBehaviour target {
         get { return mTarget; }
@@ -78,21 +53,10 @@ public class EventDelegate {
         set { mParameters = value; }
     }
 
-    public bool isValid {
-        get { return mCallback != null || (mTarget != null && !string.IsNullOrEmpty(mMethodName)); }
-    }
-
     public void Set(Callback call) {
         mCallback = call;
         mTarget = call != null ? call.Target as MonoBehaviour : null;
         mMethodName = call != null ? call.Method.Name : null;
-        mParameters = null;
-    }
-
-    public void Set(MonoBehaviour target, string methodName) {
-        mCallback = null;
-        mTarget = target;
-        mMethodName = methodName;
         mParameters = null;
     }
 
@@ -135,7 +99,7 @@ public class EventDelegate {
         return call != null && ReferenceEquals(mTarget, call.Target) && mMethodName == call.Method.Name;
     }
 
-    /// <summary>Runs each delegate of the list in order; one-shot ones leave the list.</summary>
+    /// <summary>Runs each delegate of the list in order.</summary>
     public static void Execute(List<EventDelegate> list) {
         if (list == null) return;
         for (int i = 0; i < list.Count; ) {
@@ -144,10 +108,6 @@ public class EventDelegate {
                 del.Execute();
                 if (i >= list.Count) break;
                 if (list[i] != del) continue;
-                if (del.oneShot) {
-                    list.RemoveAt(i);
-                    continue;
-                }
             }
             ++i;
         }
@@ -155,25 +115,13 @@ public class EventDelegate {
 
     /// <summary>Adds the callback unless the list already has it.</summary>
     public static EventDelegate Add(List<EventDelegate> list, Callback callback) {
-        return Add(list, callback, false);
-    }
-
-    public static EventDelegate Add(List<EventDelegate> list, Callback callback, bool oneShot) {
         if (list == null) return null;
         foreach (EventDelegate del in list) {
             if (del != null && del.Matches(callback)) return del;
         }
         var ed = new EventDelegate(callback);
-        ed.oneShot = oneShot;
         list.Add(ed);
         return ed;
-    }
-
-    /// <summary>Makes the callback the only entry of the list.</summary>
-    public static void Set(List<EventDelegate> list, Callback callback) {
-        if (list == null) return;
-        list.Clear();
-        list.Add(new EventDelegate(callback));
     }
 
     public static bool Remove(List<EventDelegate> list, Callback callback) {

@@ -1,18 +1,6 @@
-// Stand-in for NGUI's TweenColor (NGUI not rebuilt): tweens the colour of the object's widget from
-// `from` to `to`.
-using UnityEngine;
-
+// Stand-in for NGUI's TweenColor (NGUI not rebuilt): tweens a widget's colour. The code only holds
+// one, so it has nothing to tween.
 public class TweenColor : UITweener {
-    public Color from = Color.white;
-    public Color to = Color.white;
-
     protected override void OnUpdate(float factor, bool isFinished) {
-        UIWidget widget = GetComponent<UIWidget>();
-        if (widget == null) return;
-        widget.color = new Color(
-            from.r + (to.r - from.r) * factor,
-            from.g + (to.g - from.g) * factor,
-            from.b + (to.b - from.b) * factor,
-            from.a + (to.a - from.a) * factor);
     }
 }

@@ -11,16 +11,4 @@ public class TweenScale : UITweener {
             from.y + (to.y - from.y) * factor,
             from.z + (to.z - from.z) * factor);
     }
-
-    /// <summary>Tweens the object's scale from where it is now to `scale`.</summary>
-    public static TweenScale Begin(GameObject go, float duration, Vector3 scale) {
-        TweenScale comp = UITweener.Begin<TweenScale>(go, duration);
-        comp.from = go.transform.localScale;
-        comp.to = scale;
-        if (duration <= 0f) {
-            comp.Sample(1f, true);
-            comp.enabled = false;
-        }
-        return comp;
-    }
 }

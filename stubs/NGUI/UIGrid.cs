@@ -1,5 +1,5 @@
 // Stand-in for NGUI's UIGrid (NGUI not rebuilt): lays its active children out in cells, in child
-// order, from its origin rightwards (Horizontal) or downwards (Vertical), maxPerLine to a line.
+// order, from its origin rightwards (Horizontal) or downwards (Vertical), in one line.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -7,21 +7,19 @@ public class UIGrid : MonoBehaviour {
     public enum Arrangement { Horizontal, Vertical }
 
     public Arrangement arrangement = Arrangement.Horizontal;
-    public int maxPerLine = 0;
     public float cellWidth = 200f;
     public float cellHeight = 200f;
-    public bool hideInactive = true;
 
     void Start() {
         Reposition();
     }
 
-    /// <summary>The children the grid lays out (the active ones when hideInactive), in child order.</summary>
+    /// <summary>The children the grid lays out (the active ones), in child order.</summary>
     public List<Transform> GetChildList() {
         var children = new List<Transform>();
         for (int i = 0; i < transform.childCount; i++) {
             Transform t = transform.GetChild(i);
-            if (!hideInactive || t.gameObject.activeSelf) children.Add(t);
+            if (t.gameObject.activeSelf) children.Add(t);
         }
         return children;
     }
@@ -47,16 +45,12 @@ public class UIGrid : MonoBehaviour {
 
     void ResetPosition(List<Transform> children) {
         int x = 0;
-        int y = 0;
         foreach (Transform t in children) {
             float z = t.localPosition.z;
             t.localPosition = (arrangement == Arrangement.Horizontal)
-                ? new Vector3(cellWidth * x, -cellHeight * y, z)
-                : new Vector3(cellWidth * y, -cellHeight * x, z);
-            if (++x >= maxPerLine && maxPerLine > 0) {
-                x = 0;
-                ++y;
-            }
+                ? new Vector3(cellWidth * x, 0f, z)
+                : new Vector3(0f, -cellHeight * x, z);
+            ++x;
         }
     }
 }

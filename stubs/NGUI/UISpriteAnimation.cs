@@ -1,19 +1,17 @@
 // Stand-in for NGUI's UISpriteAnimation (NGUI not rebuilt): while enabled, shows on the object's
 // sprite, one after the other at framesPerSecond, the sprites of its atlas whose names start with
-// namePrefix (in name order); loops unless `loop` is off.
+// namePrefix (in name order), in a loop.
 using System.Collections.Generic;
 using UnityEngine;
 
 public class UISpriteAnimation : MonoBehaviour {
     public int framesPerSecond = 30;
     public string namePrefix = "";
-    public bool loop = true;
 
     UISprite mSprite;
     List<string> mFrames = new List<string>();
     float mDelta = 0f;
     int mIndex = 0;
-    bool mActive = true;
 
     void Start() {
         mSprite = GetComponent<UISprite>();
@@ -27,19 +25,12 @@ public class UISpriteAnimation : MonoBehaviour {
     }
 
     void Update() {
-        if (!mActive || mSprite == null || mFrames.Count < 2 || framesPerSecond <= 0) return;
+        if (mSprite == null || mFrames.Count < 2 || framesPerSecond <= 0) return;
         mDelta += Time.deltaTime;
         float rate = 1f / framesPerSecond;
         while (rate < mDelta) {
             mDelta -= rate;
-            if (++mIndex >= mFrames.Count) {
-                if (!loop) {
-                    mIndex = mFrames.Count - 1;
-                    mActive = false;
-                    return;
-                }
-                mIndex = 0;
-            }
+            if (++mIndex >= mFrames.Count) mIndex = 0;
             mSprite.spriteName = mFrames[mIndex];
         }
     }

@@ -1,8 +1,8 @@
 // Stand-in for NGUI's UITweener (NGUI not rebuilt): the base of the tweens. While enabled it moves
-// its factor from 0 to 1 (or back) over `duration` seconds after `delay`, and samples the value at
-// each Update. A Once play clamps at its end, disables the tween and then runs onFinished; Loop
-// starts over; PingPong turns back at each end. With ignoreTimeScale (the default) it runs on
-// unscaled time (Time.realtimeSinceStartup), as NGUI does.
+// its factor from 0 to 1 (or back) over `duration` seconds, and samples the value at each Update.
+// A Once play clamps at its end, disables the tween and then runs onFinished; Loop starts over;
+// PingPong turns back at each end. It runs on unscaled time (Time.realtimeSinceStartup), as NGUI
+// does by default.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -10,13 +10,10 @@ public abstract class UITweener : MonoBehaviour {
     public enum Style { Once, Loop, PingPong }
 
     public Style style = Style.Once;
-    public float delay = 0f;
     public float duration = 1f;
-    public bool ignoreTimeScale = true;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
 
     bool mStarted = false;
-    float mStartTime = 0f;
     float mLastTime = 0f;
     float mDirection = 1f;
     float mFactor = 0f;
@@ -25,26 +22,14 @@ public abstract class UITweener : MonoBehaviour {
         get { return (duration > 0f ? 1f / duration : 1000f) * mDirection; }
     }
 
-    /// <summary>The tween's position between its start (0) and its end (1).</summary>
-    public float tweenFactor {
-        get { return mFactor; }
-        set { mFactor = value < 0f ? 0f : (value > 1f ? 1f : value); }
-    }
-
-    float now {
-        get { return ignoreTimeScale ? Time.realtimeSinceStartup : Time.time; }
-    }
-
     void Update() {
-        float time = now;
+        float time = Time.realtimeSinceStartup;
         float delta = time - mLastTime;
         mLastTime = time;
         if (!mStarted) {
             delta = 0f;
             mStarted = true;
-            mStartTime = time + delay;
         }
-        if (time < mStartTime) return;
 
         mFactor += amountPerDelta * delta;
 
@@ -70,7 +55,6 @@ public abstract class UITweener : MonoBehaviour {
             foreach (EventDelegate del in finished) {
                 if (del == null) continue;
                 del.Execute();
-                if (del.oneShot) onFinished.Remove(del);
             }
         } else {
             Sample(mFactor, false);
@@ -111,20 +95,5 @@ public abstract class UITweener : MonoBehaviour {
         mStarted = false;
         mFactor = mDirection < 0f ? 1f : 0f;
         Sample(mFactor, false);
-    }
-
-    /// <summary>The tween of type T on the object (added if there is none), set to play once from
-    /// its start over `duration` seconds.</summary>
-    public static T Begin<T>(GameObject go, float duration) where T : UITweener {
-        T comp = go.GetComponent<T>();
-        if (comp == null) comp = go.AddComponent<T>();
-        UITweener tween = comp;
-        tween.mStarted = false;
-        tween.mFactor = 0f;
-        tween.mDirection = 1f;
-        tween.duration = duration;
-        tween.style = Style.Once;
-        tween.enabled = true;
-        return comp;
     }
 }

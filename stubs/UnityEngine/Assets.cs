@@ -60,8 +60,6 @@ namespace UnityEngine {
 
     public sealed class AudioClip : Object {
         public float length { get; internal set; }
-        public int frequency { get; internal set; }
-        public int channels { get; internal set; }
 
         // Length from a RIFF/WAVE header (fmt and data chunks); anything else is a silent clip of length 0.
         internal static AudioClip FromBytes(string name, byte[] d) {
@@ -73,8 +71,6 @@ namespace UnityEngine {
                 string id = Encoding.ASCII.GetString(d, i, 4);
                 int size = BitConverter.ToInt32(d, i + 4);
                 if (id == "fmt " && i + 20 <= d.Length) {
-                    clip.channels = BitConverter.ToInt16(d, i + 10);
-                    clip.frequency = BitConverter.ToInt32(d, i + 12);
                     byteRate = BitConverter.ToInt32(d, i + 16);
                 } else if (id == "data") {
                     if (byteRate > 0) clip.length = (float)size / byteRate;

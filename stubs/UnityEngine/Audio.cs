@@ -3,7 +3,6 @@
 namespace UnityEngine {
     public sealed class AudioSource : Behaviour {
         public AudioClip clip;
-        public float volume = 1f;
         public bool loop;
         public bool playOnAwake = true;
         float playingUntil = float.NegativeInfinity;
@@ -20,11 +19,6 @@ namespace UnityEngine {
             playingUntil = loop ? float.PositiveInfinity : Time.realtimeSinceStartup + clip.length;
         }
         public void Stop() { playingUntil = float.NegativeInfinity; }
-        public void PlayOneShot(AudioClip oneShot) { PlayOneShot(oneShot, 1f); }
-        public void PlayOneShot(AudioClip oneShot, float volumeScale) {
-            if (oneShot == null) return;
-            if (!isPlaying) playingUntil = Time.realtimeSinceStartup + oneShot.length;
-        }
 
         internal override void EngineEnabled() { if (playOnAwake) Play(); }
         internal override void EngineDisabled() { Stop(); }

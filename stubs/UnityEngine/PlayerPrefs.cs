@@ -1,5 +1,5 @@
 // Stand-in for Unity's PlayerPrefs (engine not rebuilt): one dictionary, read from and written to
-// persistentDataPath/PlayerPrefs.json ({"int":{..},"float":{..},"string":{..}}) by Save() and at quit.
+// persistentDataPath/PlayerPrefs.json ({"int":{..},"string":{..}}) by Save() and at quit.
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
@@ -11,7 +11,6 @@ namespace UnityEngine {
 
         class Saved {
             public Dictionary<string, int> @int { get; set; } = new Dictionary<string, int>();
-            public Dictionary<string, float> @float { get; set; } = new Dictionary<string, float>();
             public Dictionary<string, string> @string { get; set; } = new Dictionary<string, string>();
         }
 
@@ -24,7 +23,6 @@ namespace UnityEngine {
                 if (File.Exists(FilePath)) {
                     var saved = JsonSerializer.Deserialize<Saved>(File.ReadAllText(FilePath));
                     foreach (var p in saved.@int) values[p.Key] = p.Value;
-                    foreach (var p in saved.@float) values[p.Key] = p.Value;
                     foreach (var p in saved.@string) values[p.Key] = p.Value;
                 }
                 return values;
@@ -32,16 +30,11 @@ namespace UnityEngine {
         }
 
         public static void SetInt(string key, int value) { Values[key] = value; }
-        public static void SetFloat(string key, float value) { Values[key] = value; }
         public static void SetString(string key, string value) { Values[key] = value; }
 
         public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue) {
             object v; return Values.TryGetValue(key, out v) && v is int i ? i : defaultValue;
-        }
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
-        public static float GetFloat(string key, float defaultValue) {
-            object v; return Values.TryGetValue(key, out v) && v is float f ? f : defaultValue;
         }
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) {
@@ -50,13 +43,11 @@ namespace UnityEngine {
 
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
         public static void DeleteKey(string key) { Values.Remove(key); }
-        public static void DeleteAll() { Values.Clear(); }
 
         public static void Save() {
             var saved = new Saved();
             foreach (var p in Values) {
                 if (p.Value is int i) saved.@int[p.Key] = i;
-                else if (p.Value is float f) saved.@float[p.Key] = f;
                 else saved.@string[p.Key] = (string)p.Value;
             }
             Directory.CreateDirectory(Application.persistentDataPath);

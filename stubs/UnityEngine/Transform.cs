@@ -1,10 +1,9 @@
 // Stand-in for Unity's Transform (engine not rebuilt): parent and children, local and world position
 // through the parents' positions and scales, scale, Euler angles kept as given (no rotation maths).
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine {
-    public class Transform : Component, IEnumerable {
+    public class Transform : Component {
         internal readonly List<Transform> children = new List<Transform>();
         Transform parentTransform;
 
@@ -84,7 +83,5 @@ namespace UnityEngine {
             }
             return t;
         }
-
-        public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
     }
 }

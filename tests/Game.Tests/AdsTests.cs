@@ -86,6 +86,7 @@ public class AdsTests : IClassFixture<ServerFixture> {
 		Play.NewProcess();
 		Play.Start("Home");
 		Assert.True(WaitForRemoteFlag().Status);
+		Net.Until(() => Linker.Get<ZucksAds>().isActive);   // WebSetting's own request may answer later
 		Assert.True(Linker.Get<ZucksAds>().isActive);
 		Play.NoException();
 	}
