@@ -10,6 +10,7 @@ public class DiscoverTests : IClassFixture<ServerFixture> {
 	// Idle enemies made into these girls, blown away together, until gone or a dialog opens.
 	static void BlowAway(params string[] names) {
 		var field = Object.FindObjectOfType<EnemyManager>();
+		Net.Until(() => Linker.Get<AdultRemoteChecker>().Initialized);   // Damage or Stand by its answer
 		for (var i = 0; i < 300 && field.enemies.Count(Still) < names.Length; i++) Play.Frames(0.1f);
 		var idle = field.enemies.Where(Still).Take(names.Length).ToArray();
 		for (var i = 0; i < names.Length; i++) idle[i].metadata = Girl(names[i]);
@@ -69,6 +70,7 @@ public class DiscoverTests : IClassFixture<ServerFixture> {
 
 		enemies.AddDefeatCount(Girl("Bea"));
 		BlowAway("Bea");
+		Assert.Null(Play.Find("SideStory Confirm Dialog(Clone)"));   // not before her discovery closes
 		Play.Tap("Close");
 		Assert.Equal("ベア", Shown("Name"));
 		Play.Tap("Play");

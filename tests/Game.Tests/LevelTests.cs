@@ -24,7 +24,9 @@ public class LevelTests : IClassFixture<ServerFixture> {
 		Play.NewProcess();
 		Models.Get<HeroModel>().level = 3;
 		Play.Start("Home");
+		Linker.Get<Inventory>().gainExpTicket.count = 1;   // 2 exp a time: one more than the level needs
 		LevelUp(4);
+		Assert.Equal(1L, LevelUpManager.levelTotalExp);
 		Assert.Equal(4, PlayerPrefs.GetInt("StageNumber"));
 		Assert.True(ExpControlCenter.cantTouch);
 		Assert.Null(GameObject.Find("Screen Menu/Buttons"));
@@ -67,6 +69,7 @@ public class LevelTests : IClassFixture<ServerFixture> {
 		Assert.False(Linker.Get<Enemies>().IsNew(lisa));
 		Assert.Equal(1, Linker.Get<Enemies>().GetDefeatCount(lisa));
 		Until("Home");
+		Assert.Contains("************************************** Story10", Play.log);   // index 9, then the first again
 		Assert.Equal(1, PlayerPrefs.GetInt("StageNumber"));
 		Assert.Equal("false", PlayerPrefs.GetString("Stage5"));
 		Assert.Equal(1, PlayerPrefs.GetInt("RoundCount"));

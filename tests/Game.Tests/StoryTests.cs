@@ -31,11 +31,13 @@ public class StoryTests : IClassFixture<ServerFixture> {
 		Host.PressKey(KeyCode.Escape);   // back does nothing while a story plays
 		Play.Frames(2);
 		Assert.Equal("Chapter 1, line 1.", Play.Find("Text").GetComponent<UILabel>().text);
+		Assert.Equal("bg_room", Play.Find("Background").GetComponent<UITexture>().mainTexture.name);   // from the Char bundle
 		Play.Tap("StoryPlayer");
 		Play.Frames(1.5f);
 		Assert.Equal("Girl", Play.Find("Name").GetComponent<UILabel>().text);
 		Play.Tap("StoryPlayer");   // the whole text, then on
 		Assert.Equal("Chapter 1, line 2.", Play.Find("Text").GetComponent<UILabel>().text);
+		Assert.Null(Play.Find("centerChar").GetComponent<UITexture>().mainTexture);   // "delete"
 		Play.Tap("StoryPlayer");
 		Play.Frames(1.5f);
 		Assert.Null(Play.Find("StoryPlayer"));
