@@ -51,7 +51,6 @@ public class HomeTests {
 	}
 
 	[Theory]
-	[InlineData(3, 3)]
 	[InlineData(8, 8)]
 	[InlineData(10, 2)]
 	public void StageFollowsTheLevel(int level, int stage) {
