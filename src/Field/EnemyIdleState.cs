@@ -5,8 +5,8 @@ using UnityEngine;
 /// The enemy stands for a random while, then its message timer reports idle_complete (on to Walk).
 /// </summary>
 public class EnemyIdleState : MonoBehaviour, IState {
-	public float minSeconds = 2f;
-	public float maxSeconds = 5f;
+	const float minSeconds = 2f;
+	const float maxSeconds = 5f;
 
 	Enemy _enemy;
 

@@ -10,7 +10,6 @@ using UnityEngine;
 /// </summary>
 public class EnemyManager : MonoBehaviour {
 	public class EnemyEnteringArgs : EventArgs {
-		public Enemy enemy;
 	}
 
 	public class EnemyExitingArgs : EventArgs {
@@ -160,7 +159,7 @@ public class EnemyManager : MonoBehaviour {
 		};
 		enemy.onMessaging += delegate(object sender, Enemy.MessageArgs args) {
 			if (args.message == "entering") {
-				onEnemyEntering(this, new EnemyEnteringArgs { enemy = enemy });
+				onEnemyEntering(this, new EnemyEnteringArgs());
 			} else if (args.message == "exiting") {
 				onEnemyExiting(this, new EnemyExitingArgs { enemy = enemy });
 			}

@@ -6,7 +6,7 @@ using UnityEngine;
 /// walk_complete there (back to Idle).
 /// </summary>
 public class EnemyWalkState : MonoBehaviour, IState {
-	public float speed = 4f;
+	const float speed = 4f;
 
 	Enemy _enemy;
 

@@ -7,7 +7,7 @@ using UnityEngine;
 /// edge. Either way he is Idle once there (leaving Exit is what the home screen waits for).
 /// </summary>
 public class HeroWalkState : MonoBehaviour, IState {
-	public float speed = 8f;
+	const float speed = 8f;
 	public bool leave;
 
 	Hero _hero;

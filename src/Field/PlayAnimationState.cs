@@ -2,15 +2,13 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// A state that only plays the animation of its name on the character it belongs to (the hero's
-/// Idle, the enemy's Freeze).
+/// A state that only plays the Idle animation on the character it belongs to (the hero's Idle,
+/// the enemy's Freeze).
 /// </summary>
 public class PlayAnimationState : MonoBehaviour, IState {
-	public string animationName = "Idle";
-
 	public void OnEnter(Hashtable parameters)
 	{
-		GetComponentInParent<IAnimatable>().PlayAnimation(animationName);
+		GetComponentInParent<IAnimatable>().PlayAnimation("Idle");
 	}
 
 	public void OnExit()

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class PositionToDepth : MonoBehaviour {
 	public Transform target;
-	public int baseDepth = 1000;
+	const int baseDepth = 1000;
 
 	UIWidget _widget;
 

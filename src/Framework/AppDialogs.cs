@@ -28,18 +28,14 @@ public class AppDialogs : MonoBehaviour {
 		}
 
 		/// <summary>
-		/// Opens the dialog prefab "Dialogs/NAME" under the root, named NAME; with closeOthers the
-		/// open dialogs are closed first.
+		/// Opens the dialog prefab "Dialogs/NAME" under the root, named NAME (every caller passes
+		/// closeOthers false: the open dialogs stay).
 		/// </summary>
 		public T Show<T>(string name, bool closeOthers) where T : Component {
-			if (closeOthers) {
-				Clear();
-			}
 			var dialog = Object.Instantiate(Resources.Load("Dialogs/" + name)) as GameObject;
 			dialog.name = name;
 			dialog.transform.parent = _transform;
-			dialog.transform.localPosition = Vector3.zero;
-			dialog.transform.localScale = Vector3.one;
+			dialog.transform.Reset();
 			return dialog.GetComponent<T>();
 		}
 

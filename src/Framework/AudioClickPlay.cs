@@ -4,9 +4,7 @@ using UnityEngine;
 /// Plays a sound effect when its object is clicked.
 /// </summary>
 public class AudioClickPlay : MonoBehaviour {
-	public string se = "SE Click";
-
 	void OnClick() {
-		Audios.Play(se);
+		Audios.Play("SE Click");
 	}
 }

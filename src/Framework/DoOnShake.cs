@@ -6,7 +6,7 @@ using UnityEngine;
 /// device at rest reads 1).
 /// </summary>
 public class DoOnShake : MonoBehaviour {
-	public float threshold = 2f;
+	const float threshold = 2f;
 
 	public event Action onShake = delegate { };
 

@@ -22,8 +22,7 @@ public class ScreenRoot : MonoBehaviour {
 		_current = Instantiate(Resources.Load("Screens/" + name)) as GameObject;
 		_current.name = name;
 		_current.transform.parent = transform;
-		_current.transform.localPosition = Vector3.zero;
-		_current.transform.localScale = Vector3.one;
+		_current.transform.Reset();
 
 		var entering = _current.GetComponent(typeof(IState)) as IState;
 		if (entering != null) {

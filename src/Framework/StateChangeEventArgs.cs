@@ -1,27 +1,23 @@
 using System;
 
 /// <summary>
-/// Raised before the switch: "from" is still the current state.
+/// Raised before the switch, to the state "to".
 /// </summary>
 public class StateChangingEventArgs : EventArgs {
-	public readonly string from;
 	public readonly string to;
 
-	public StateChangingEventArgs(string from, string to) {
-		this.from = from;
+	public StateChangingEventArgs(string to) {
 		this.to = to;
 	}
 }
 
 /// <summary>
-/// Raised after the switch: "to" is the current state.
+/// Raised after the switch from the state "from".
 /// </summary>
 public class StateChangedEventArgs : EventArgs {
 	public readonly string from;
-	public readonly string to;
 
-	public StateChangedEventArgs(string from, string to) {
+	public StateChangedEventArgs(string from) {
 		this.from = from;
-		this.to = to;
 	}
 }

@@ -36,7 +36,7 @@ public class StateManager : MonoBehaviour {
 	/// </summary>
 	public GameObject ChangeState(string name, Hashtable parameters = null) {
 		var from = _currentStateName;
-		stateChanging(this, new StateChangingEventArgs(from, name));
+		stateChanging(this, new StateChangingEventArgs(name));
 
 		if (_current) {
 			var exiting = _current.GetComponent(typeof(IState)) as IState;
@@ -57,7 +57,7 @@ public class StateManager : MonoBehaviour {
 			}
 		}
 
-		stateChanged(this, new StateChangedEventArgs(from, name));
+		stateChanged(this, new StateChangedEventArgs(from));
 		return _current;
 	}
 

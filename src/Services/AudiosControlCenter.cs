@@ -3,8 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Plays the background music on one AudioSource. The clips come from the BGM bundle that
-/// DownLoadCenter saves in persistentDataPath; a clip the bundle does not hold (or every clip
-/// before the bundle is downloaded) is read from Resources/Audio/BGM.
+/// DownLoadCenter saves in persistentDataPath; the prologue's is read from Resources/Audio/BGM.
 /// </summary>
 public class AudiosControlCenter : MonoBehaviour {
 
@@ -72,11 +71,10 @@ public class AudiosControlCenter : MonoBehaviour {
         if (_loading) return;
 
         AudioClip clip = null;
-        if (fromBundle && _bgmBundle != null) {
-            clip = _bgmBundle.Load(name) as AudioClip;
-        }
-        if (clip == null) {
+        if (!fromBundle) {
             clip = Resources.Load(RESOURCES_BGM_PATH + name) as AudioClip;
+        } else if (_bgmBundle != null) {
+            clip = _bgmBundle.Load(name) as AudioClip;
         }
         if (clip == null) {
             Debug.LogWarning("BGM not found " + name);

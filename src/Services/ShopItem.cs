@@ -22,20 +22,10 @@ public class ShopItem : MonoBehaviour {
         priceLabel.text = _product.price;
     }
 
+    /// <summary>
+    /// A tap buys the product; the store asks for the payment itself.
+    /// </summary>
     void OnClick() {
-        var dialog = Linker.Get<AppDialogs>().root.Show<PurchaseItemDialog>("Purchase Item Dialog", false);
-        dialog.title = _product.title;
-        dialog.body = _product.description;
-        dialog.price = _product.price;
-        dialog.yes = Localization.Get("STATUS_WINDOW_ITEM_INFORMATION_YES");
-        dialog.no = Localization.Get("STATUS_WINDOW_ITEM_INFORMATION_NO");
-
-        // Either answer closes the dialog; Buy is called only on yes.
-        dialog.onSelect += (yes) => {
-            if (yes) {
-                _product.Buy();
-            }
-            dialog.Close();
-        };
+        _product.Buy();
     }
 }

@@ -2,8 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Types a story line into its label. With byUnits one character more is shown every waitTime
-/// seconds (a waitTime of 0 shows the whole line at once); without, the whole line is shown at
-/// once.
+/// seconds; without, the whole line is shown at once.
 /// </summary>
 public class StoryWordManager : MonoBehaviour {
 
@@ -20,12 +19,12 @@ public class StoryWordManager : MonoBehaviour {
     }
 
     public void SetText(string text, bool byUnits, float waitTime) {
-        _text = text ?? string.Empty;
+        _text = text;
         _waitTime = waitTime;
         _elapsed = 0f;
         _visibleCount = 0;
 
-        if (!byUnits || waitTime <= 0f) {
+        if (!byUnits) {
             ShowAll();
             return;
         }

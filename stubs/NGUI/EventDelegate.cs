@@ -14,124 +14,75 @@ public class EventDelegate {
     [Serializable]
     public class Parameter {
         public string literal;
-
-        public object value {
-            get { return literal; }
-        }
     }
 
-    [SerializeField] MonoBehaviour mTarget;
-    [SerializeField] string mMethodName;
-    [SerializeField] Parameter[] mParameters;
+    public MonoBehaviour target;
+    public string methodName;
+    public Parameter[] parameters;
 
     Callback mCallback;
 
     public EventDelegate() { }
-    public EventDelegate(Callback call) { Set(call); }
-
-    public MonoBehaviour target {
-        get { return mTarget; }
-        set { mTarget = value; mCallback = null; }
-    }
-
-    public string methodName {
-        get { return mMethodName; }
-        set { mMethodName = value; mCallback = null; }
-    }
-
-    /// <summary>One parameter a parameter of the target's method (made on first read).</summary>
-    public Parameter[] parameters {
-        get {
-            if (mParameters == null) {
-                MethodInfo m = FindMethod();
-                int count = m != null ? m.GetParameters().Length : 0;
-                mParameters = new Parameter[count];
-                for (int i = 0; i < count; i++) mParameters[i] = new Parameter();
-            }
-            return mParameters;
-        }
-        set { mParameters = value; }
-    }
-
-    public void Set(Callback call) {
-        mCallback = call;
-        mTarget = call != null ? call.Target as MonoBehaviour : null;
-        mMethodName = call != null ? call.Method.Name : null;
-        mParameters = null;
-    }
+    public EventDelegate(Callback call) { mCallback = call; }
 
     MethodInfo FindMethod() {
-        if (mTarget == null || string.IsNullOrEmpty(mMethodName)) return null;
+        if (target == null || string.IsNullOrEmpty(methodName)) return null;
         const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-        for (Type t = mTarget.GetType(); t != null; t = t.BaseType) {
+        for (Type t = target.GetType(); t != null; t = t.BaseType) {
             foreach (MethodInfo m in t.GetMethods(flags)) {
-                if (m.Name == mMethodName) return m;
+                if (m.Name == methodName) return m;
             }
         }
         return null;
     }
 
-    /// <summary>Runs the call; false when there is nothing to run (no callback, or the target is gone).</summary>
-    public bool Execute() {
+    /// <summary>Runs the call; nothing when there is nothing to run (no callback, or the target is gone).</summary>
+    public void Execute() {
         if (mCallback != null) {
             mCallback();
-            return true;
+            return;
         }
         MethodInfo method = FindMethod();
-        if (method == null) return false;
+        if (method == null) return;
         ParameterInfo[] infos = method.GetParameters();
         object[] args = new object[infos.Length];
-        Parameter[] ps = parameters;
         for (int i = 0; i < infos.Length; i++) {
-            object v = i < ps.Length && ps[i] != null ? ps[i].value : null;
+            object v = parameters != null && i < parameters.Length && parameters[i] != null ? parameters[i].literal : null;
             Type type = infos[i].ParameterType;
             if (v != null && !type.IsInstanceOfType(v)) {
                 v = type.IsEnum ? Enum.Parse(type, v.ToString()) : Convert.ChangeType(v, type, System.Globalization.CultureInfo.InvariantCulture);
             }
             args[i] = v;
         }
-        method.Invoke(mTarget, args);
-        return true;
+        method.Invoke(target, args);
     }
 
     bool Matches(Callback call) {
         if (mCallback != null) return mCallback.Equals(call);
-        return call != null && ReferenceEquals(mTarget, call.Target) && mMethodName == call.Method.Name;
+        return call != null && ReferenceEquals(target, call.Target) && methodName == call.Method.Name;
     }
 
     /// <summary>Runs each delegate of the list in order.</summary>
     public static void Execute(List<EventDelegate> list) {
-        if (list == null) return;
-        for (int i = 0; i < list.Count; ) {
-            EventDelegate del = list[i];
-            if (del != null) {
-                del.Execute();
-                if (i >= list.Count) break;
-                if (list[i] != del) continue;
-            }
-            ++i;
+        for (int i = 0; i < list.Count; i++) {
+            if (list[i] != null) list[i].Execute();
         }
     }
 
     /// <summary>Adds the callback unless the list already has it.</summary>
-    public static EventDelegate Add(List<EventDelegate> list, Callback callback) {
-        if (list == null) return null;
+    public static void Add(List<EventDelegate> list, Callback callback) {
         foreach (EventDelegate del in list) {
-            if (del != null && del.Matches(callback)) return del;
+            if (del != null && del.Matches(callback)) return;
         }
-        var ed = new EventDelegate(callback);
-        list.Add(ed);
-        return ed;
+        list.Add(new EventDelegate(callback));
     }
 
-    public static bool Remove(List<EventDelegate> list, Callback callback) {
-        if (list == null) return false;
+    public static void Remove(List<EventDelegate> list, Callback callback) {
         for (int i = 0; i < list.Count; i++) {
             if (list[i] != null && list[i].Matches(callback)) {
                 list.RemoveAt(i);
-                return true;
+                return;
             }
         }
-        return false;
     }
 }

@@ -5,7 +5,7 @@ public class TweenPosition : UITweener {
     public Vector3 from;
     public Vector3 to;
 
-    protected override void OnUpdate(float factor, bool isFinished) {
+    protected override void OnUpdate(float factor) {
         transform.localPosition = new Vector3(
             from.x + (to.x - from.x) * factor,
             from.y + (to.y - from.y) * factor,

@@ -5,7 +5,7 @@ public class TweenScale : UITweener {
     public Vector3 from = new Vector3(1f, 1f, 1f);
     public Vector3 to = new Vector3(1f, 1f, 1f);
 
-    protected override void OnUpdate(float factor, bool isFinished) {
+    protected override void OnUpdate(float factor) {
         transform.localScale = new Vector3(
             from.x + (to.x - from.x) * factor,
             from.y + (to.y - from.y) * factor,

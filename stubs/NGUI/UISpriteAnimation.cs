@@ -18,7 +18,7 @@ public class UISpriteAnimation : MonoBehaviour {
         mFrames.Clear();
         if (mSprite != null && mSprite.atlas != null) {
             foreach (UISpriteData sprite in mSprite.atlas.spriteList) {
-                if (sprite != null && (string.IsNullOrEmpty(namePrefix) || sprite.name.StartsWith(namePrefix))) mFrames.Add(sprite.name);
+                if (sprite.name.StartsWith(namePrefix)) mFrames.Add(sprite.name);
             }
             mFrames.Sort(System.StringComparer.Ordinal);
         }

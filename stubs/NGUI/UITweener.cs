@@ -1,13 +1,13 @@
 // Stand-in for NGUI's UITweener (NGUI not rebuilt): the base of the tweens. While enabled it moves
 // its factor from 0 to 1 (or back) over `duration` seconds, and samples the value at each Update.
-// A Once play clamps at its end, disables the tween and then runs onFinished; Loop starts over;
-// PingPong turns back at each end. It runs on unscaled time (Time.realtimeSinceStartup), as NGUI
+// A Once play clamps at its end, disables the tween and then runs onFinished; PingPong turns back
+// at each end. It runs on unscaled time (Time.realtimeSinceStartup), as NGUI
 // does by default.
 using System.Collections.Generic;
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour {
-    public enum Style { Once, Loop, PingPong }
+    public enum Style { Once, PingPong }
 
     public Style style = Style.Once;
     public float duration = 1f;
@@ -18,24 +18,15 @@ public abstract class UITweener : MonoBehaviour {
     float mDirection = 1f;
     float mFactor = 0f;
 
-    float amountPerDelta {
-        get { return (duration > 0f ? 1f / duration : 1000f) * mDirection; }
-    }
-
     void Update() {
         float time = Time.realtimeSinceStartup;
-        float delta = time - mLastTime;
+        float delta = mStarted ? time - mLastTime : 0f;
         mLastTime = time;
-        if (!mStarted) {
-            delta = 0f;
-            mStarted = true;
-        }
+        mStarted = true;
 
-        mFactor += amountPerDelta * delta;
+        mFactor += mDirection / duration * delta;
 
-        if (style == Style.Loop) {
-            if (mFactor > 1f) mFactor -= (float)System.Math.Floor(mFactor);
-        } else if (style == Style.PingPong) {
+        if (style == Style.PingPong) {
             if (mFactor > 1f) {
                 mFactor = 1f - (mFactor - (float)System.Math.Floor(mFactor));
                 mDirection = -mDirection;
@@ -46,18 +37,14 @@ public abstract class UITweener : MonoBehaviour {
             }
         }
 
-        if (style == Style.Once && (duration == 0f || mFactor > 1f || mFactor < 0f)) {
-            mFactor = mFactor < 0f ? 0f : (mFactor > 1f ? 1f : mFactor);
-            Sample(mFactor, true);
+        if (style == Style.Once && (mFactor > 1f || mFactor < 0f)) {
+            mFactor = mFactor < 0f ? 0f : 1f;
+            OnUpdate(mFactor);
             enabled = false;
             // The delegates run from a copy, so those they add run from the next finish on.
-            var finished = new List<EventDelegate>(onFinished);
-            foreach (EventDelegate del in finished) {
-                if (del == null) continue;
-                del.Execute();
-            }
+            EventDelegate.Execute(new List<EventDelegate>(onFinished));
         } else {
-            Sample(mFactor, false);
+            OnUpdate(mFactor);
         }
     }
 
@@ -65,12 +52,8 @@ public abstract class UITweener : MonoBehaviour {
         mStarted = false;
     }
 
-    public void Sample(float factor, bool isFinished) {
-        OnUpdate(factor < 0f ? 0f : (factor > 1f ? 1f : factor), isFinished);
-    }
-
     /// <summary>Applies the value at this factor (0..1) to the object.</summary>
-    protected abstract void OnUpdate(float factor, bool isFinished);
+    protected abstract void OnUpdate(float factor);
 
     public void AddOnFinished(EventDelegate.Callback del) {
         EventDelegate.Add(onFinished, del);
@@ -94,6 +77,6 @@ public abstract class UITweener : MonoBehaviour {
     public void ResetToBeginning() {
         mStarted = false;
         mFactor = mDirection < 0f ? 1f : 0f;
-        Sample(mFactor, false);
+        OnUpdate(mFactor);
     }
 }

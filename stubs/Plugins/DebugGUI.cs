@@ -52,9 +52,7 @@ namespace DebugGUI {
 
         internal override IEnumerable<Control> Shown() {
             foreach (TabPage page in pages) yield return page;
-            if (selectedIndex < pages.Length && pages[selectedIndex].content != null) {
-                foreach (Control c in pages[selectedIndex].content.Shown()) yield return c;
-            }
+            foreach (Control c in pages[selectedIndex].content.Shown()) yield return c;
         }
     }
 
@@ -69,33 +67,21 @@ namespace DebugGUI {
         }
 
         public override bool Press() {
-            if (owner == null) return false;
             owner.selectedIndex = Array.IndexOf(owner.pages, this);
             return true;
         }
     }
 
-    /// <summary>A slider between min and max, reading and writing through its delegates.</summary>
+    /// <summary>A slider between min and max; it shows the value its getter reads.</summary>
     public class Slider : Control {
-        public float min;
-        public float max;
         public Func<float> getter;
-        public Action<float> setter;
 
         public Slider(string label, float min, float max, Func<float> getter, Action<float> setter) {
             this.label = label;
-            this.min = min;
-            this.max = max;
             this.getter = getter;
-            this.setter = setter;
         }
 
-        public float value {
-            get { return getter(); }
-            set { setter(value < min ? min : (value > max ? max : value)); }
-        }
-
-        public override string text { get { return label + ": " + value; } }
+        public override string text { get { return label + ": " + getter(); } }
     }
 
     /// <summary>A label and a text (fixed or read through its delegate).</summary>
@@ -109,9 +95,7 @@ namespace DebugGUI {
 
         public LabelField(string label, string value) : this(label, () => value) { }
 
-        public string value { get { return getter(); } }
-
-        public override string text { get { return label + ": " + value; } }
+        public override string text { get { return label + ": " + getter(); } }
     }
 
     public class Button : Control {
@@ -156,7 +140,6 @@ namespace DebugGUI {
         }
 
         public override bool Press() {
-            if (owner == null) return false;
             owner.onSelect(this);
             return true;
         }
@@ -167,7 +150,7 @@ namespace DebugGUI {
         /// <summary>The controls the visible windows show, in order.</summary>
         public static List<Control> VisibleControls() {
             var shown = new List<Control>();
-            foreach (Window window in enabledWindows()) {
+            foreach (Window window in Window.enabledWindows) {
                 if (!window.visible) continue;
                 foreach (Control c in window.controls) shown.AddRange(c.Shown());
             }
@@ -186,10 +169,6 @@ namespace DebugGUI {
                 }
             }
             return false;
-        }
-
-        static List<Window> enabledWindows() {
-            return new List<Window>(Window.enabledWindows);
         }
     }
 }

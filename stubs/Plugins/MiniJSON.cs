@@ -1,7 +1,6 @@
 // Stand-in for the MiniJSON plugin (JSON to and from plain objects); System.Text.Json does the
 // parsing and the writing. Objects read as Dictionary<string, object>, arrays as List<object>,
 // numbers as long (whole) or double, and true/false/null as bool and null.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
@@ -47,8 +46,8 @@ namespace MiniJSON {
             }
         }
 
-        /// <summary>JSON text of a dictionary, list, string, number, bool or null; other values are
-        /// written as their ToString() text.</summary>
+        /// <summary>JSON text of a dictionary, list, string, long, double, bool or null; other values
+        /// are written as their ToString() text.</summary>
         public static string Serialize(object obj) {
             using (var stream = new MemoryStream()) {
                 using (var writer = new Utf8JsonWriter(stream)) {
@@ -76,19 +75,10 @@ namespace MiniJSON {
                 w.WriteStartArray();
                 foreach (object item in (IList)value) Write(w, item);
                 w.WriteEndArray();
-            } else if (value is char) {
-                w.WriteStringValue(value.ToString());
-            } else if (value is float) {
-                w.WriteNumberValue((float)value);
+            } else if (value is long) {
+                w.WriteNumberValue((long)value);
             } else if (value is double) {
                 w.WriteNumberValue((double)value);
-            } else if (value is decimal) {
-                w.WriteNumberValue((decimal)value);
-            } else if (value is ulong) {
-                w.WriteNumberValue((ulong)value);
-            } else if (value is int || value is uint || value is long || value is sbyte
-                    || value is byte || value is short || value is ushort) {
-                w.WriteNumberValue(Convert.ToInt64(value));
             } else {
                 w.WriteStringValue(value.ToString());
             }

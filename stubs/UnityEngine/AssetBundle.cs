@@ -1,5 +1,5 @@
 // Stand-in for Unity's AssetBundle (engine not rebuilt): a zip archive of asset files in the formats of
-// Resources (see AssetStore); Load(name) finds an asset by its file name or its path in the archive.
+// Resources (see AssetStore); Load(name) finds an asset by its path in the archive.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -20,8 +20,7 @@ namespace UnityEngine {
             }
         }
 
-        public Object Load(string name) { return Load(name, typeof(Object)); }
-        public Object Load(string name, Type type) { return store.Load(name, type, true); }
+        public Object Load(string name) { return store.Load(name, typeof(Object)); }
 
         // Unload(true) destroys the objects loaded from it too (references to them read as null).
         public void Unload(bool unloadAllLoadedObjects) {
@@ -36,12 +35,11 @@ namespace UnityEngine {
         internal ZipStore(ZipArchive zip) { this.zip = zip; }
 
         protected override IEnumerable<string> ListEntries() {
-            return zip.Entries.Where(e => !e.FullName.EndsWith("/")).Select(e => e.FullName);
+            return zip.Entries.Select(e => e.FullName);
         }
 
         internal override byte[] Read(string entry) {
-            var e = zip.GetEntry(entry) ?? zip.Entries.First(x => x.FullName.Replace('\\', '/') == entry);
-            using (var s = e.Open())
+            using (var s = zip.GetEntry(entry).Open())
             using (var m = new MemoryStream()) {
                 s.CopyTo(m);
                 return m.ToArray();

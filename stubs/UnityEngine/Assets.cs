@@ -4,58 +4,42 @@ using System;
 using System.Text;
 
 namespace UnityEngine {
-    public class ScriptableObject : Object {
-        public static ScriptableObject CreateInstance(Type type) {
-            return (ScriptableObject)Activator.CreateInstance(type, true);
-        }
-    }
+    public class ScriptableObject : Object { }
 
     public class TextAsset : Object {
         readonly byte[] data;
 
         internal TextAsset(byte[] data) { this.data = data; }
 
-        public byte[] bytes { get { return data; } }
         public string text {
             get {
                 int bom = data.Length >= 3 && data[0] == 0xEF && data[1] == 0xBB && data[2] == 0xBF ? 3 : 0;
                 return Encoding.UTF8.GetString(data, bom, data.Length - bom);
             }
         }
-        public override string ToString() { return text; }
     }
 
-    public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
+    public enum FilterMode { Bilinear = 1 }
     public enum TextureWrapMode { Repeat = 0, Clamp = 1 }
 
     public class Texture : Object {
-        public virtual int width { get; set; }
-        public virtual int height { get; set; }
+        public int width { get; internal set; }
+        public int height { get; internal set; }
         public FilterMode filterMode = FilterMode.Bilinear;
         public int anisoLevel = 1;
         public TextureWrapMode wrapMode;
     }
 
     public class Texture2D : Texture {
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+        internal Texture2D(int width, int height) { this.width = width; this.height = height; }
 
-        // Reads the size from a PNG header; anything else leaves a blank 8x8 placeholder.
-        public bool LoadImage(byte[] data) {
-            if (data != null && data.Length >= 24 && data[0] == 0x89 && data[1] == (byte)'P' && data[2] == (byte)'N' && data[3] == (byte)'G') {
-                width = BigEndian(data, 16);
-                height = BigEndian(data, 20);
-                return true;
-            }
-            width = height = 8;
-            return false;
+        // The size from a PNG header; anything else is a blank 8x8 placeholder.
+        internal static Texture2D FromBytes(string name, byte[] data) {
+            if (data != null && data.Length >= 24 && data[0] == 0x89 && data[1] == (byte)'P' && data[2] == (byte)'N' && data[3] == (byte)'G')
+                return new Texture2D(BigEndian(data, 16), BigEndian(data, 20)) { name = name };
+            return new Texture2D(8, 8) { name = name };
         }
         static int BigEndian(byte[] d, int i) { return (d[i] << 24) | (d[i + 1] << 16) | (d[i + 2] << 8) | d[i + 3]; }
-
-        internal static Texture2D FromBytes(string name, byte[] data) {
-            var t = new Texture2D(2, 2) { name = name };
-            t.LoadImage(data);
-            return t;
-        }
     }
 
     public sealed class AudioClip : Object {

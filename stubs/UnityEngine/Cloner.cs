@@ -4,20 +4,12 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Runtime.CompilerServices;
 
 namespace UnityEngine {
     internal static class Cloner {
         internal static Object Clone(Object original) {
             var go = original as GameObject;
             var comp = original as Component;
-            if (go == null && comp == null) {
-                // An asset (ScriptableObject, ...): a copy of its serialized fields.
-                var copy = (Object)Create(original.GetType());
-                CopyFields(original, copy, new Dictionary<object, object>(), 0);
-                copy.name = original.name + "(Clone)";
-                return copy;
-            }
             var source = go ?? comp.gameObject;
             var map = new Dictionary<object, object>();
             var clones = new List<GameObject>();
@@ -29,7 +21,7 @@ namespace UnityEngine {
                 root.name = source.name + "(Clone)";
                 root.transform.localPosition = source.transform.position;
                 foreach (var pair in map.ToList())
-                    if (pair.Key is Component && !(pair.Key is Transform)) CopyFields(pair.Key, pair.Value, map, 0);
+                    if (pair.Key is Component && !(pair.Key is Transform)) CopyFields(pair.Key, pair.Value, map);
             } finally {
                 Runtime.building = wasBuilding;
             }
@@ -38,7 +30,7 @@ namespace UnityEngine {
         }
 
         static GameObject CloneNode(GameObject src, Transform parent, Dictionary<object, object> map, List<GameObject> clones) {
-            var go = new GameObject(src.name) { tag = src.tag, layer = src.layer };
+            var go = new GameObject(src.name) { tag = src.tag };
             clones.Add(go);
             if (!src.activeSelf) go.SetActive(false);
             var t = go.transform;
@@ -51,7 +43,7 @@ namespace UnityEngine {
             map[st] = t;
             foreach (var c in src.components) {
                 if (c is Transform || c.destroyed) continue;
-                var copy = (Component)Create(c.GetType());
+                var copy = (Component)Activator.CreateInstance(c.GetType(), true);
                 copy.Attach(go);
                 go.components.Add(copy);
                 if (c is Behaviour b) ((Behaviour)copy).enabledFlag = b.enabledFlag;
@@ -61,17 +53,12 @@ namespace UnityEngine {
             return go;
         }
 
-        static object Create(Type type) {
-            return Activator.CreateInstance(type, true);
-        }
-
-        static void CopyFields(object src, object dst, Dictionary<object, object> map, int depth) {
+        static void CopyFields(object src, object dst, Dictionary<object, object> map) {
             foreach (var f in Serialization.Fields(src.GetType()))
-                f.SetValue(dst, CopyValue(f.GetValue(src), f.FieldType, map, depth));
+                f.SetValue(dst, CopyValue(f.GetValue(src), map));
         }
 
-        // Unity stops serializing nested plain classes at a depth of 10.
-        static object CopyValue(object value, Type type, Dictionary<object, object> map, int depth) {
+        static object CopyValue(object value, Dictionary<object, object> map) {
             if (value == null) return null;
             var obj = value as Object;
             if (obj != null) {
@@ -79,28 +66,12 @@ namespace UnityEngine {
                 return map.TryGetValue(obj, out mapped) ? mapped : obj;
             }
             var t = value.GetType();
-            if (t.IsPrimitive || t.IsEnum || t == typeof(string) || t == typeof(decimal)) return value;
-            if (depth >= 10) return null;
+            if (t.IsValueType || t == typeof(string)) return value;
             var element = Serialization.ElementType(t);
-            if (element != null) {
-                var items = ((IEnumerable)value).Cast<object>().Select(x => CopyValue(x, element, map, depth + 1)).ToList();
-                if (t.IsArray) {
-                    var array = Array.CreateInstance(element, items.Count);
-                    for (int i = 0; i < items.Count; i++) array.SetValue(items[i], i);
-                    return array;
-                }
-                var list = (IList)Activator.CreateInstance(t);
-                foreach (var item in items) list.Add(item);
-                return list;
-            }
-            if (t.IsValueType && t.Namespace == "UnityEngine") return value;
-            object copy;
-            if (t.IsValueType) copy = Activator.CreateInstance(t);
-            else {
-                var ctor = t.GetConstructor(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, Type.EmptyTypes, null);
-                copy = ctor != null ? ctor.Invoke(null) : RuntimeHelpers.GetUninitializedObject(t);
-            }
-            CopyFields(value, copy, map, depth + 1);
+            if (element != null)
+                return Serialization.Collection(t, element, ((IEnumerable)value).Cast<object>().Select(x => CopyValue(x, map)).ToList());
+            var copy = Serialization.Create(t);
+            CopyFields(value, copy, map);
             return copy;
         }
     }

@@ -11,7 +11,6 @@ namespace UnityEngine {
             internal MonoBehaviour owner;
             internal IEnumerator root;
             internal string methodName;
-            internal Coroutine handle;
             internal bool done;
             internal int yieldFrame;
             internal float resumeAt = float.NegativeInfinity;
@@ -29,10 +28,9 @@ namespace UnityEngine {
                 return null;
             }
             var r = new Routine { owner = owner, root = routine, methodName = methodName };
-            r.handle = new Coroutine { routine = r };
             routines.Add(r);
             Step(r);
-            return r.handle;
+            return new Coroutine { routine = r };
         }
 
         static void Step(Routine r) {

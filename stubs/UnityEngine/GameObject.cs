@@ -15,9 +15,7 @@ namespace UnityEngine {
         Transform cachedTransform;
 
         public string tag = "Untagged";
-        public int layer;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) {
             this.name = name;
             cachedTransform = new Transform();
@@ -26,7 +24,6 @@ namespace UnityEngine {
             if (!Runtime.building) Runtime.Register(this);
         }
 
-        public GameObject gameObject { get { return this; } }
         public Transform transform { get { return cachedTransform; } }
 
         public bool activeSelf { get { return selfActive; } }
@@ -91,7 +88,6 @@ namespace UnityEngine {
         }
 
         // Messages -----------------------------------------------------------------------------
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
         public void SendMessage(string methodName, object value, SendMessageOptions options) {

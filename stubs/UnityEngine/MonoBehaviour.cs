@@ -21,20 +21,16 @@ namespace UnityEngine {
         }
 
         public void StopCoroutine(string methodName) { Coroutines.Stop(this, r => r.methodName == methodName); }
-        public void StopCoroutine(IEnumerator routine) { Coroutines.Stop(this, r => r.root == routine); }
-        public void StopCoroutine(Coroutine routine) { Coroutines.Stop(this, r => r.handle == routine); }
         public void StopAllCoroutines() { Coroutines.Stop(this, r => true); }
 
     }
 
-    public class YieldInstruction { }
-
-    public sealed class Coroutine : YieldInstruction {
+    public sealed class Coroutine {
         internal Coroutines.Routine routine;
         internal Coroutine() { }
     }
 
-    public sealed class WaitForSeconds : YieldInstruction {
+    public sealed class WaitForSeconds {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }

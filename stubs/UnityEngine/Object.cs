@@ -38,19 +38,15 @@ namespace UnityEngine {
             return Cloner.Clone(original);
         }
 
-        public static void Destroy(Object obj) { Destroy(obj, 0f); }
-        public static void Destroy(Object obj, float t) {
+        public static void Destroy(Object obj) {
             if (IsNull(obj)) return;
-            Runtime.ScheduleDestroy(obj, t);
+            Runtime.ScheduleDestroy(obj);
         }
 
         public static void DontDestroyOnLoad(Object target) { }
 
         public static T FindObjectOfType<T>() where T : Object {
-            return (T)FindObjectOfType(typeof(T));
-        }
-        public static Object FindObjectOfType(Type type) {
-            return FindObjectsOfType(type).FirstOrDefault();
+            return (T)FindObjectsOfType(typeof(T)).FirstOrDefault();
         }
         public static T[] FindObjectsOfType<T>() where T : Object {
             return FindObjectsOfType(typeof(T)).Cast<T>().ToArray();

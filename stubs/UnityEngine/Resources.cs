@@ -18,9 +18,8 @@ namespace UnityEngine {
             }
         }
 
-        public static Object Load(string path) { return Load(path, typeof(Object)); }
-        public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
-        public static Object Load(string path, Type systemTypeInstance) { return Store.Load(path, systemTypeInstance, false); }
+        public static Object Load(string path) { return Store.Load(path, typeof(Object)); }
+        public static T Load<T>(string path) where T : Object { return (T)Store.Load(path, typeof(T)); }
 
         public static T[] LoadAll<T>(string path) where T : Object { return Store.LoadAll(path, typeof(T)).Cast<T>().ToArray(); }
 
@@ -31,11 +30,11 @@ namespace UnityEngine {
     // AssetBundle's zip archive. Each file is loaded once into one object, by its extension:
     //   .prefab            a GameObject template (JSON, see AssetReader)
     //   .asset             a ScriptableObject (JSON, see AssetReader)
-    //   .txt .json .csv .bytes .xml    TextAsset
-    //   .png .jpg          Texture2D (size from the PNG header; otherwise a blank placeholder)
-    //   .wav .ogg .mp3     AudioClip (length from the WAV header; otherwise 0)
+    //   .txt .json .csv    TextAsset
+    //   .png               Texture2D (size from the PNG header; otherwise a blank placeholder)
+    //   .wav               AudioClip (length from the WAV header; otherwise 0)
     internal abstract class AssetStore {
-        static readonly string[] order = { ".prefab", ".asset", ".png", ".jpg", ".wav", ".ogg", ".mp3", ".txt", ".json", ".csv", ".bytes", ".xml" };
+        static readonly string[] extensions = { ".prefab", ".asset", ".png", ".wav", ".txt", ".json", ".csv" };
         readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>(StringComparer.OrdinalIgnoreCase);
         List<string> entries;
 
@@ -46,7 +45,7 @@ namespace UnityEngine {
             get {
                 if (entries == null)
                     entries = ListEntries().Select(e => e.Replace('\\', '/'))
-                        .Where(e => order.Contains(Path.GetExtension(e).ToLowerInvariant())).ToList();
+                        .Where(e => extensions.Contains(Path.GetExtension(e).ToLowerInvariant())).ToList();
                 return entries;
             }
         }
@@ -56,17 +55,10 @@ namespace UnityEngine {
             return entry.Substring(0, entry.Length - ext.Length);
         }
 
-        IEnumerable<string> Matches(string path, bool byName) {
-            path = path.Replace('\\', '/').Trim('/');
-            return Entries.Where(e => string.Equals(WithoutExtension(e), path, StringComparison.OrdinalIgnoreCase)
-                    || (byName && string.Equals(Path.GetFileNameWithoutExtension(e), path, StringComparison.OrdinalIgnoreCase)))
-                .OrderBy(e => Array.IndexOf(order, Path.GetExtension(e).ToLowerInvariant()));
-        }
-
-        // The asset at path (without extension) that is a `type`; a Component type or interface gives
-        // the component on a prefab's root. byName: an asset bundle's asset is found by its file name too.
-        internal Object Load(string path, Type type, bool byName) {
-            foreach (var entry in Matches(path, byName).ToList()) {
+        // The asset at path (without extension) that is a `type`; a Component type gives the component
+        // on a prefab's root.
+        internal Object Load(string path, Type type) {
+            foreach (var entry in Entries.Where(e => string.Equals(WithoutExtension(e), path, StringComparison.OrdinalIgnoreCase)).ToList()) {
                 var obj = Get(entry);
                 var fit = Fit(obj, type);
                 if (fit != null) return fit;
@@ -74,11 +66,11 @@ namespace UnityEngine {
             return null;
         }
 
-        internal static Object Fit(Object obj, Type type) {
+        static Object Fit(Object obj, Type type) {
             if (obj == null) return null;
             if (type.IsInstanceOfType(obj)) return obj;
             var go = obj as GameObject;
-            if (go != null && (typeof(Component).IsAssignableFrom(type) || type.IsInterface)) return go.GetComponent(type);
+            if (go != null && typeof(Component).IsAssignableFrom(type)) return go.GetComponent(type);
             return null;
         }
 
@@ -96,12 +88,12 @@ namespace UnityEngine {
             var data = Read(entry);
             switch (Path.GetExtension(entry).ToLowerInvariant()) {
                 case ".prefab":
-                    return AssetReader.ReadPrefab(name, data, this, o => loaded[entry] = o);
+                    return AssetReader.ReadPrefab(name, data, o => loaded[entry] = o);
                 case ".asset":
-                    return AssetReader.ReadScriptableObject(name, data, this, o => loaded[entry] = o);
-                case ".png": case ".jpg":
+                    return AssetReader.ReadScriptableObject(name, data, o => loaded[entry] = o);
+                case ".png":
                     obj = Texture2D.FromBytes(name, data); break;
-                case ".wav": case ".ogg": case ".mp3":
+                case ".wav":
                     obj = AudioClip.FromBytes(name, data); break;
                 default:
                     obj = new TextAsset(data) { name = name }; break;

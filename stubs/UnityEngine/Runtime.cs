@@ -9,7 +9,7 @@ namespace UnityEngine {
     internal static class Runtime {
         internal static bool building;   // objects made now are not in the scene yet (prefab loads, clones)
         static readonly List<GameObject> objects = new List<GameObject>();
-        static readonly List<KeyValuePair<Object, float>> pendingDestroys = new List<KeyValuePair<Object, float>>();
+        static readonly List<Object> pendingDestroys = new List<Object>();
 
         internal static void Register(GameObject go) {
             go.live = true;
@@ -134,16 +134,14 @@ namespace UnityEngine {
         }
 
         // Destroy ----------------------------------------------------------------------------------
-        internal static void ScheduleDestroy(Object obj, float delay) {
-            pendingDestroys.Add(new KeyValuePair<Object, float>(obj, Time.time + delay));
-        }
+        internal static void ScheduleDestroy(Object obj) { pendingDestroys.Add(obj); }
 
+        // Destroys made by OnDestroy take effect in the same frame.
         static void ProcessDestroys() {
-            while (true) {
-                var due = pendingDestroys.Where(p => p.Value <= Time.time).ToList();
-                if (due.Count == 0) return;
-                pendingDestroys.RemoveAll(p => p.Value <= Time.time);
-                foreach (var p in due) DestroyNow(p.Key);
+            while (pendingDestroys.Count > 0) {
+                var due = pendingDestroys.ToList();
+                pendingDestroys.Clear();
+                foreach (var o in due) DestroyNow(o);
             }
         }
 
@@ -215,8 +213,6 @@ namespace UnityEngine {
             cache[key] = found;
             return found;
         }
-
-        internal static bool Has(object target, string name) { return Find(target.GetType(), name) != null; }
 
         // Calls the message if the object has it; returns the method's result (a Start coroutine).
         internal static object Call(object target, string name, object arg = null) {

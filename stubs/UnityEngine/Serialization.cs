@@ -3,9 +3,11 @@
 // types (primitives, string, enums, Unity values, Object references, [Serializable] classes and structs,
 // arrays and List<> of those), through base classes.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 
 namespace UnityEngine {
     internal static class Serialization {
@@ -50,6 +52,24 @@ namespace UnityEngine {
             if (t.IsArray) return t.GetElementType();
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return t.GetGenericArguments()[0];
             return null;
+        }
+
+        // An array or List<> of type t holding the items.
+        internal static object Collection(Type t, Type element, List<object> items) {
+            if (t.IsArray) {
+                var array = Array.CreateInstance(element, items.Count);
+                for (int i = 0; i < items.Count; i++) array.SetValue(items[i], i);
+                return array;
+            }
+            var list = (IList)Activator.CreateInstance(t);
+            foreach (var item in items) list.Add(item);
+            return list;
+        }
+
+        // A [Serializable] class: through its parameterless constructor, else uninitialized.
+        internal static object Create(Type type) {
+            var ctor = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+            return ctor != null ? ctor.Invoke(null) : RuntimeHelpers.GetUninitializedObject(type);
         }
 
         // Component and asset types by name, across the loaded assemblies (the Game assembly is not

@@ -5,7 +5,7 @@ namespace UnityEngine {
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
         public static float realtimeSinceStartup { get; internal set; }
-        public static int frameCount { get; internal set; }   // frames run so far
+        internal static int frameCount { get; set; }   // frames run so far
         public static float timeScale = 1f;
 
         internal static void Advance(float dt) {

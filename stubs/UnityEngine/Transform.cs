@@ -18,7 +18,6 @@ namespace UnityEngine {
             set { SetParent(value, true); }
         }
 
-        public void SetParent(Transform p) { SetParent(p, true); }
         public void SetParent(Transform p, bool worldPositionStays) {
             if (p == parentTransform) return;
             Vector3 worldPos = position, worldScale = lossyScale;
@@ -35,7 +34,7 @@ namespace UnityEngine {
         }
         static float Keep(float world, float parentScale, float old) { return parentScale == 0f ? old : world / parentScale; }
 
-        public Vector3 lossyScale {
+        internal Vector3 lossyScale {
             get {
                 var s = localScale;
                 for (var p = parentTransform; p != null; p = p.parentTransform) s = Vector3.Scale(s, p.localScale);
@@ -62,7 +61,7 @@ namespace UnityEngine {
             var v = Vector3.Scale(p, localScale) + localPosition;
             return parentTransform == null ? v : parentTransform.TransformPoint(v);
         }
-        public Vector3 InverseTransformPoint(Vector3 p) {
+        internal Vector3 InverseTransformPoint(Vector3 p) {
             var v = parentTransform == null ? p : parentTransform.InverseTransformPoint(p);
             v -= localPosition;
             return new Vector3(Div(v.x, localScale.x), Div(v.y, localScale.y), Div(v.z, localScale.z));

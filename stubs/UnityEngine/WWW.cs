@@ -17,13 +17,12 @@ namespace UnityEngine {
         AssetBundle bundle;
         Texture2D tex;
 
-        public string url { get; private set; }
+        readonly string url;
 
         public WWW(string url) {
             this.url = url;
             if (url.StartsWith("jar:file://")) {
-                int i = url.IndexOf("!/assets/", StringComparison.Ordinal);
-                ReadFile(i < 0 ? url.Substring(11) : Path.Combine(Application.streamingAssetsPath, url.Substring(i + 9)));
+                ReadFile(Path.Combine(Application.streamingAssetsPath, url.Substring(url.IndexOf("!/assets/", StringComparison.Ordinal) + 9)));
                 task = Task.CompletedTask;
             } else if (url.StartsWith("file://")) {
                 ReadFile(url.Substring(7));

@@ -12,7 +12,6 @@ public class ShopTests {
 	static void Buy(ShopItem item) {
 		Host.Tap(item.gameObject);
 		Play.Frames(0.1f);
-		Play.Tap("Yes");
 	}
 
 	[Fact]
@@ -33,7 +32,6 @@ public class ShopTests {
 		Assert.Equal(1, begun);
 		Assert.Equal(1, ended);
 		Assert.Equal(0, Boosters());
-		Assert.Null(Play.Find("Purchase Item Dialog"));
 
 		Linker.Get<EditorStore>().PayForTest(true);
 		Buy(items[1]);
@@ -101,7 +99,6 @@ public class ShopTests {
 		Play.Tap("Back Button");
 		Play.Tap("Cologne Button");
 		Play.Tap("Yes");
-		Assert.Null(Play.Find("Purchase Item Dialog"));
 		Assert.Equal(0, Boosters());
 		Linker.Get<EditorStore>().PayForTest(true);
 		Play.Tap("Cologne Button");
