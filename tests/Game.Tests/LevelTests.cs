@@ -77,6 +77,8 @@ public class LevelTests : IClassFixture<ServerFixture> {
 		LevelUp(10);
 		Until("Home");
 		Assert.Equal(1, Linker.Get<Inventory>().enemyBooster.count);   // the stage-2 gift, once a round
+		Play.Frames(0.1f);
+		Assert.Equal("1", Linker.Get<HeroStatusWidget>().enemyBoosterCountLabel.text);
 		Play.Tap("Story Button");
 		Play.Tap("Home Button");
 		Assert.Equal(1, Linker.Get<Inventory>().enemyBooster.count);
