@@ -72,13 +72,19 @@ namespace DebugGUI {
         }
     }
 
-    /// <summary>A slider between min and max; it shows the value its getter reads.</summary>
+    /// <summary>A slider between min and max; it shows the value its getter reads, and a drag hands
+    /// the setter a value within the range.</summary>
     public class Slider : Control {
+        public float min, max;
         public Func<float> getter;
+        public Action<float> setter;
 
         public Slider(string label, float min, float max, Func<float> getter, Action<float> setter) {
             this.label = label;
+            this.min = min;
+            this.max = max;
             this.getter = getter;
+            this.setter = setter;
         }
 
         public override string text { get { return label + ": " + getter(); } }
@@ -167,6 +173,22 @@ namespace DebugGUI {
                     Debug.LogException(e);
                     return true;
                 }
+            }
+            return false;
+        }
+
+        /// <summary>Drags the first shown slider of that label to the value (kept within its
+        /// range); false if none is shown.</summary>
+        public static bool Slide(string label, float value) {
+            foreach (Control c in VisibleControls()) {
+                var slider = c as Slider;
+                if (slider == null || slider.label != label) continue;
+                try {
+                    slider.setter(Math.Clamp(value, slider.min, slider.max));
+                } catch (Exception e) {
+                    Debug.LogException(e);
+                }
+                return true;
             }
             return false;
         }
