@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The home screen's automatic item thrower. The first commit only holds a reference to it
+/// The home screen's automatic item thrower. HomeScreen holds a reference to it
 /// (HomeScreen.autoFieldItemShooter) and calls none of it.
 /// </summary>
 public class AutoFieldItemShooter : MonoBehaviour {

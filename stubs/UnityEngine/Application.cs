@@ -1,7 +1,6 @@
 // Stand-in for Unity's Application, SystemLanguage, NetworkReachability and Handheld
-// (engine not rebuilt): paths, language and reachability are set by the host; Quit and OpenURL are recorded.
+// (engine not rebuilt): paths, language and reachability are set by the host; Quit is recorded, OpenURL logs the address.
 using System;
-using System.Collections.Generic;
 using System.IO;
 
 namespace UnityEngine {
@@ -20,14 +19,13 @@ namespace UnityEngine {
 
         // Recorded for the host to read.
         public static bool quitRequested;
-        public static readonly List<string> openedUrls = new List<string>();
 
         public static void Quit() {
             quitRequested = true;
             PlayerPrefs.Save();
         }
 
-        public static void OpenURL(string url) { openedUrls.Add(url); }
+        public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
     }
 
     public enum AndroidActivityIndicatorStyle { Small = 2 }

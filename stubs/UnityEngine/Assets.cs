@@ -20,7 +20,7 @@ namespace UnityEngine {
     }
 
     public enum FilterMode { Bilinear = 1 }
-    public enum TextureWrapMode { Repeat = 0, Clamp = 1 }
+    public enum TextureWrapMode { Clamp = 1 }
 
     public class Texture : Object {
         public int width { get; internal set; }

@@ -60,10 +60,7 @@ namespace UnityEngine {
             return components.Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray();
         }
 
-        public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T)); }
-        public Component GetComponentInChildren(Type type) {
-            return ComponentsInChildren(type).FirstOrDefault();
-        }
+        public T GetComponentInChildren<T>() { return (T)(object)ComponentsInChildren(typeof(T)).FirstOrDefault(); }
         public T[] GetComponentsInChildren<T>() {
             return ComponentsInChildren(typeof(T)).Cast<T>().ToArray();
         }
@@ -75,10 +72,7 @@ namespace UnityEngine {
                 foreach (var c in child.gameObject.ComponentsInChildren(type)) yield return c;
         }
 
-        public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
-        public Component GetComponentInParent(Type type) {
-            return ComponentsInParent(type).FirstOrDefault();
-        }
+        public T GetComponentInParent<T>() { return (T)(object)ComponentsInParent(typeof(T)).FirstOrDefault(); }
         // This object, then its parents; active objects only, as Unity's.
         IEnumerable<Component> ComponentsInParent(Type type) {
             for (var t = cachedTransform; t != null; t = t.parent) {

@@ -22,7 +22,7 @@ namespace UnityEngine {
         }
 
         // Destroys everything and clears the stand-in's statics: time, input, caches (PlayerPrefs are
-        // read again from their file), the quit and URL records, the exception count.
+        // read again from their file), the quit record, the exception count.
         public static void Reset() {
             Runtime.Reset();
             Time.Reset();
@@ -30,7 +30,6 @@ namespace UnityEngine {
             PlayerPrefs.Reset();
             Resources.Reset();
             Application.quitRequested = false;
-            Application.openedUrls.Clear();
             ExceptionCount = 0;
         }
 

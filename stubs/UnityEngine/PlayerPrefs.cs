@@ -32,13 +32,11 @@ namespace UnityEngine {
         public static void SetInt(string key, int value) { Values[key] = value; }
         public static void SetString(string key, string value) { Values[key] = value; }
 
-        public static int GetInt(string key) { return GetInt(key, 0); }
-        public static int GetInt(string key, int defaultValue) {
-            object v; return Values.TryGetValue(key, out v) && v is int i ? i : defaultValue;
+        public static int GetInt(string key) {
+            object v; return Values.TryGetValue(key, out v) && v is int i ? i : 0;
         }
-        public static string GetString(string key) { return GetString(key, ""); }
-        public static string GetString(string key, string defaultValue) {
-            object v; return Values.TryGetValue(key, out v) && v is string s ? s : defaultValue;
+        public static string GetString(string key) {
+            object v; return Values.TryGetValue(key, out v) && v is string s ? s : "";
         }
 
         public static bool HasKey(string key) { return Values.ContainsKey(key); }

@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 11: the hourly video dialog and its reward, the ad counter's rules on resume, the remote flag.
+/// The hourly video dialog and its reward, the ad counter's rules on resume, the remote flag.
 /// </summary>
 public class AdsTests : IClassFixture<ServerFixture> {
 	// A game at level 3 (stage 3) with experience in the level, on the Home screen.

@@ -20,7 +20,9 @@ public class DebugTests {
 			Assert.True(DebugGUI.Host.Press("全てのキャラクター開放"));
 			Assert.All(Metadatas.SeekAssignables<CharacterMetadata>(), m => Assert.False(m.isLocked));
 			Assert.True(DebugGUI.Host.Press("飯のレベルを上げる"));
-			Assert.All(Linker.Get<DishTable>().dishHolders.Where(h => h.dish), h => Assert.Equal(101, h.dish.level));
+			var dishes = Linker.Get<DishTable>().dishHolders.Where(h => h.dish).ToList();
+			Assert.NotEmpty(dishes);
+			Assert.All(dishes, h => Assert.Equal(101, h.dish.level));
 
 			Assert.True(DebugGUI.Host.Press("Lv.6"));
 			Play.Frames(0.5f);

@@ -90,8 +90,7 @@ public class DiscoverTests : IClassFixture<ServerFixture> {
 		typeof(DownLoadCenter).GetField("serverURL", (System.Reflection.BindingFlags)36).SetValue(download, "http://127.0.0.1:1/app");
 		Play.Tap("Play");
 		Net.Until(() => Play.Find("Download Failed Dialog(Clone)"));
-		Play.Tap("Close");
-		Assert.Equal("コーラ", Shown("Name"));   // a failed download leaves her dialog open
+		Assert.Equal("コーラ", Shown("Name"));   // a failed download leaves her offer open
 		Play.NoException();
 	}
 }

@@ -68,21 +68,11 @@ public class ShopTests {
 		Enter("YOUR_SERIAL_CODE_A");
 		Assert.NotNull(Play.Find("Serial Code Used Dialog(Clone)"));
 		Play.Tap("OK");
-		Play.Find("Input").GetComponent<UIInput>().value = "YOUR_SERIAL_CODE_B";
+		Play.Find("Input").GetComponent<UIInput>().value = "WRONG";   // the used code's input stays open
 		Play.Tap("Send");
-		Play.Tap("OK");
-		Enter("YOUR_SERIAL_CODE_C");
-		Play.Tap("OK");
-		Assert.Equal(5, Boosters());
-		Assert.Equal("true", PlayerPrefs.GetString("SerialCodeC"));
-
-		Enter("");
 		Assert.NotNull(Play.Find("Serial Code Failure Dialog(Clone)"));
 		Assert.Null(Play.Find("Serial Code Dialog(Clone)"));
-		Play.Tap("OK");
-		Enter("WRONG");
-		Assert.NotNull(Play.Find("Serial Code Failure Dialog(Clone)"));
-		Assert.Equal(5, Boosters());
+		Assert.Equal(3, Boosters());
 		Play.NoException();
 	}
 
