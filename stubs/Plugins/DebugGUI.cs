@@ -183,11 +183,7 @@ namespace DebugGUI {
             foreach (Control c in VisibleControls()) {
                 var slider = c as Slider;
                 if (slider == null || slider.label != label) continue;
-                try {
-                    slider.setter(Math.Clamp(value, slider.min, slider.max));
-                } catch (Exception e) {
-                    Debug.LogException(e);
-                }
+                slider.setter(Math.Clamp(value, slider.min, slider.max));
                 return true;
             }
             return false;
