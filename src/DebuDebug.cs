@@ -9,8 +9,7 @@ public class DebuDebug
         get {
             var panel = new DebugGUI.Panel();
             panel.controls.Add(new DebugGUI.LabelField("Bundle Display Version", delegate { return App.status.bundleVersion; }));
-            // This row shows bundleVersion, the same value as the row above.
-            panel.controls.Add(new DebugGUI.LabelField("Version Code", delegate  { return App.status.bundleVersion; }));
+            panel.controls.Add(new DebugGUI.LabelField("Version Code", delegate  { return App.status.bundleVersionCode.ToString(); }));
             panel.controls.Add(new DebugGUI.Slider("timescale", 0f, 1f, () => { return Time.timeScale; }, delegate(float v) {
                 Time.timeScale = v;
             }));

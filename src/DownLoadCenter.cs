@@ -441,6 +441,7 @@ public class DownLoadCenter : MonoBehaviour
                     downloadStarted = true;
                 }
             });
+            if (downloadStarted) yield break;
         }
     }
 
@@ -494,6 +495,7 @@ public class DownLoadCenter : MonoBehaviour
             Debug.Log("RunWWW Failed " + GetInstanceID() + " " + url + " " + www.error);
             result(false, www);
         }
+        www.Dispose();
     }
     
     private void ShowIndicator()

@@ -53,6 +53,7 @@ public class RemoteAdVisibleChecker : MonoBehaviour
         {
             Status = false;
         }
+        www.Dispose();
 
         // Set after Status in both cases, so callers should wait for Initialized before reading
         // Status.

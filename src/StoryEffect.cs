@@ -16,19 +16,25 @@ public class StoryEffect : MonoBehaviour
 
     public void Play(string type)
     {
-        // Any running shake is cut short, and the scale is put back to one so it does not stay
-        // enlarged.
+        // Any running shake is cut short, its tween removed, and the scale is put back to one so it
+        // does not stay enlarged.
         StopAllCoroutines();
+        var running = GetComponent<TweenScale>();
+        if (running != null)
+        {
+            Destroy(running);
+        }
 
         this.transform.localScale = Vector3.one;
 
         if (type == shakeFrontBack)
         {
             StartCoroutine("ShakeFrontBack");
+            return;
         }
 
-        // Finished is raised at once even when a shake has just started; the shake raises it again
-        // when it ends.
+        // Any other type has nothing to play, so Finished is raised at once; a shake raises it when
+        // it ends.
         if (Finished != null)
         {
             Finished(this, EventArgs.Empty);

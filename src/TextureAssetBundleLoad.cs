@@ -23,16 +23,21 @@ public class TextureAssetBundleLoad : MonoBehaviour {
 			string _path = @"jar:file://" + Application.dataPath + "!/assets/TextureAndroid.unity3d";
 #elif UNITY_EDITOR || UNITY_STANDALONE_WIN
 			string _path = @"file://" + Application.dataPath + "/StreamingAssets/android/TextureAndroid.unity3d";
+#else
+			string _path = "file://" + Application.streamingAssetsPath + "/android/TextureAndroid.unity3d";
 #endif
 			
 			WWW www = new WWW(_path);
 			yield return www;
 			if (!string.IsNullOrEmpty(www.error))
 			{
+				LoadOnce = true;
+				www.Dispose();
 				yield break;
 			}
 			
 			textureBundle = www.assetBundle;
+			www.Dispose();
 		}
 	}
 	

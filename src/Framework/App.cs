@@ -8,5 +8,6 @@ public static class App {
 
 	public class Status {
 		public readonly string bundleVersion = "1.0.0";
+		public readonly int bundleVersionCode = 1;
 	}
 }

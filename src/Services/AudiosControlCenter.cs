@@ -39,6 +39,7 @@ public class AudiosControlCenter : MonoBehaviour {
         } else {
             Debug.Log("BGM bundle not loaded " + www.error);
         }
+        www.Dispose();
         _loading = false;
 
         // A request made while loading is played now, from the bundle if it came.

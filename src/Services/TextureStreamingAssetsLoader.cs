@@ -25,9 +25,11 @@ public class TextureStreamingAssetsLoader : MonoBehaviour {
 
         if (!string.IsNullOrEmpty(www.error)) {
             Debug.LogWarning("Texture not loaded " + url + " " + www.error);
+            www.Dispose();
             yield break;
         }
 
         callback(www.texture);
+        www.Dispose();
     }
 }

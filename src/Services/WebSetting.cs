@@ -37,6 +37,7 @@ public class WebSetting : MonoBehaviour {
         args.type = type.ad;
         // Any error gives false.
         args.active = string.IsNullOrEmpty(www.error) && www.text == "1";
+        www.Dispose();
         onRequested(this, args);
     }
 }

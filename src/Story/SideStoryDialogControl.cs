@@ -48,6 +48,7 @@ namespace Story
 			if (string.IsNullOrEmpty(www.error)) {
 				assetBundle = www.assetBundle;
 			}
+			www.Dispose();
 		}
 
 		/// <summary>

@@ -615,6 +615,7 @@ namespace Story
 						if (string.IsNullOrEmpty (www.error)) {
 							assetBundle = www.assetBundle;
 						}
+						www.Dispose();
 
 
 					}

@@ -129,6 +129,7 @@ namespace Story
 			{
 				seBundle = www.assetBundle;
 			}
+			www.Dispose();
 		}
 
 		private IEnumerator LoadVoiceAssetBundle(Story story)
@@ -166,6 +167,7 @@ namespace Story
 			{
 				voiceBundle = www.assetBundle;
 			}
+			www.Dispose();
 		}
 
 		private IEnumerator LoadCharAssetBundle()
@@ -179,6 +181,7 @@ namespace Story
 			{
 				charBundle = www.assetBundle;
 			}
+			www.Dispose();
 		}
 
 		private void HideBanner()

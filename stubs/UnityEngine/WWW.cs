@@ -8,7 +8,7 @@ using System.Text;
 using System.Threading.Tasks;
 
 namespace UnityEngine {
-    public sealed class WWW {
+    public sealed class WWW : IDisposable {
         static readonly HttpClient http = new HttpClient();
 
         readonly Task task;
@@ -74,5 +74,8 @@ namespace UnityEngine {
                 return bundle;
             }
         }
+
+        // Drops the downloaded data; a bundle or texture already taken stays usable.
+        public void Dispose() { data = new byte[0]; }
     }
 }

@@ -34,8 +34,9 @@ public class DownloadTests : IClassFixture<ServerFixture> {
 		foreach (var file in new[] { "StoryMenuAtlasCH", "BGM", "SE", "Char", "Story2" }) {
 			Assert.True(File.Exists(data + "/" + file + ".unity.3d"), file);
 		}
+		Assert.Single(Play.log, l => l.StartsWith("RunWWW Success") && l.Contains("/main_2.unity3d"));
 		var versions = (Dictionary<string, object>)Json.Deserialize(File.ReadAllText(data + "/fileVersions.json"));
-		Assert.Equal("1.0", versions["main_2"]);
+		Assert.Equal("1.1", versions["main_2"]);   // the first of the two versions listed
 		Assert.Null(Play.Find("Downloading Dialog(Clone)"));
 		Play.NoException();
 
@@ -44,7 +45,7 @@ public class DownloadTests : IClassFixture<ServerFixture> {
 		TapChapter2();
 		Assert.True(Play.Find("StoryPlayer"));
 		Assert.Single(Play.log, l => l.StartsWith("RunWWW Success"));   // Versions.json only
-		Assert.Contains("Already latest main_2(1.0)", Play.log);
+		Assert.Contains("Already latest main_2(1.1)", Play.log);
 		Play.NoException();
 	}
 

@@ -51,6 +51,27 @@ public class StoryTests : IClassFixture<ServerFixture> {
 	}
 
 	[Fact]
+	public void AShakeRaisesFinishedOnceWhenItEnds() {
+		Play.NewProcess();
+		Play.Start("Home");
+		Play.Tap("Story Button");
+		Menu("MainStoryButton");
+		Host.Tap(Items("StoryHome").Single().gameObject);
+		Play.Frames(0.5f);
+		var effect = Play.Find("StoryPlayer").GetComponent<StoryEffect>();
+		var finished = 0;
+		effect.Finished += delegate { finished++; };
+		effect.Play("shake_front_back");
+		Play.Frames(0.25f);
+		effect.Play("shake_front_back");   // again mid-shake: the first is cut short
+		Assert.Equal(0, finished);
+		Play.Frames(1);
+		Assert.Equal(1, finished);
+		Assert.Empty(effect.GetComponents(typeof(TweenScale)));
+		Play.NoException();
+	}
+
+	[Fact]
 	public void TheMenusFollowTheLevelAndTheDefeats() {
 		Play.NewProcess();
 		Play.Start("Story");
