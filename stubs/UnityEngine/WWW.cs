@@ -8,7 +8,7 @@ using System.Text;
 using System.Threading.Tasks;
 
 namespace UnityEngine {
-    public sealed class WWW : IDisposable {
+    public sealed class WWW {
         static readonly HttpClient http = new HttpClient();
 
         readonly Task task;
